@@ -1,0 +1,17 @@
+using uThore.NetSockets.Client;
+using System.Collections;
+
+public class COM
+{
+	// Override this
+	public virtual void Execute(uThoreClient uTC, ArrayList D)
+	{
+	}
+
+	/// <summary>
+	/// Discards its argument.
+	/// </summary>
+	public void Log(object o)
+	{
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds no state; the constructor does nothing.
+/// </summary>
+public class Config {
+	public Config() {
+	}
+}

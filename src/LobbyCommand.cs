@@ -1,0 +1,37 @@
+using System.Collections;
+using UnityEngine;
+
+public class LobbyCommand : INetworkCommand
+{
+    private bool _Add = true;
+    private string _GameType = "";
+
+	/// <summary>
+	/// The add flag keeps its default of true here.
+	/// </summary>
+	public LobbyCommand(string GameType)
+	{
+		_GameType = GameType;
+    }
+    /// <summary>
+    /// The game type stays "" here.
+    /// </summary>
+    public LobbyCommand(bool b)
+	{
+		_Add = b;
+	}
+
+
+	public NetworkCommandType commandType => NetworkCommandType.Lobby;
+
+    /// <summary>
+    /// The payload is always two items: the add flag, then the game type.
+    /// </summary>
+    public ArrayList ToArrayList()
+    {
+        ArrayList a = new ArrayList();
+        a.Add(_Add);
+        a.Add(_GameType);
+        return a;
+    }
+}

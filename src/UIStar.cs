@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// owned is only another name for the base active flag.
+/// </summary>
+public class UIStar : ImageActiveInactive
+{
+    public bool owned
+    {
+        get{
+            return active;
+        }
+        set{
+            active = value;
+        }
+    }
+}
