@@ -1,6 +1,7 @@
 using Bogus;
 using Stores;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

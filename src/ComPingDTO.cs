@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Update reads nothing; the fields are set elsewhere.
+/// Update reads the server's echo of [serverType, fileTime].
 /// </summary>
 public class ComPingDTO : IComDTO
 {
@@ -11,6 +11,8 @@ public class ComPingDTO : IComDTO
 
     public void Update(ArrayList arrayList)
     {
+        serverType = (ServerType)(int)arrayList[0];
+        fileTime = (long)arrayList[1];
     }
 
     public override string ToString()

@@ -4,13 +4,13 @@ using System;
 using System.Collections.Generic;
 
 public class JalveviaClientWorker {
-    private uJalveviaClient _parent;
+    private uThoreClient _parent;
     private int nr = -1;
     private BlockingCollection<GE> _Queue;
     private Dictionary<short, COM> ReUseCOM ;
     private bool isChildServer;
 
-    public JalveviaClientWorker(uJalveviaClient p, int i) {
+    public JalveviaClientWorker(uThoreClient p, int i) {
         this._parent = p;
         this.nr = i;
         this._Queue = this._parent._Queue;

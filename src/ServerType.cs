@@ -4,5 +4,6 @@
 public enum ServerType
 {
     Master,
-    World
+    World,
+    NONE
 }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Collections.Concurrent;
 
 
-public class uJalveviaClient
+public class uThoreClient
 {
 	public ServerType type = ServerType.NONE;
 	public bool isConnected = false;
@@ -29,7 +29,7 @@ public class uJalveviaClient
 
 	public BlockingCollection<GE> _Queue;
 
-	public uJalveviaClient(int nt)
+	public uThoreClient(int nt)
 	{
 		_num_threads = nt;
 

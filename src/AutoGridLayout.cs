@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Grid layout settings for the children of its RectTransform. Only FixedElementsScrollView sets
+/// them and nothing reads child positions back, so the stand-in lays nothing out.
+/// </summary>
+public class AutoGridLayout : MonoBehaviour
+{
+    public int columnCount;
+    public int rowCount;
+    public Vector2 spacing;
+    public RectOffset padding;
+}

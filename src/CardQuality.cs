@@ -1,0 +1,6 @@
+public enum CardQuality
+{
+    Common,
+    Rare,
+    Epic
+}

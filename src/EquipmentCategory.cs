@@ -1,0 +1,6 @@
+public enum EquipmentCategory
+{
+    Characters,
+    Skills,
+    Items
+}

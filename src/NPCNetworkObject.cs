@@ -1,0 +1,6 @@
+/// <summary>
+/// Prefab component of every other player's character.
+/// </summary>
+public class NPCNetworkObject : CharacterNetworkObject
+{
+}

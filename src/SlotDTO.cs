@@ -1,0 +1,5 @@
+public class SlotDTO
+{
+    public string cardID;
+    public SlotCategory slotCategory;
+}

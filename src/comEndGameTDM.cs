@@ -1,0 +1,13 @@
+using System.Collections;
+using UnityToolbag;
+
+/// <summary>
+/// Hands the EndGameTDM message on to its receiver.
+/// </summary>
+public class comEndGameTDM : COM
+{
+	public override void Execute(uThoreClient uTC, ArrayList D)
+	{
+		Dispatcher.InvokeAsync(() => WorldCanvas.Instance.endGameTDM.SetFromCom(D));
+	}
+}

@@ -1,0 +1,13 @@
+using System.Collections;
+using UnityToolbag;
+
+/// <summary>
+/// Hands the FightStats message on to its receiver.
+/// </summary>
+public class comFightStats : COM
+{
+	public override void Execute(uThoreClient uTC, ArrayList D)
+	{
+		Dispatcher.InvokeAsync(() => WorldCanvas.Instance.FightStats.SetFromArray(D));
+	}
+}

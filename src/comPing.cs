@@ -1,0 +1,12 @@
+using System.Collections;
+
+/// <summary>
+/// Hands the Ping message on to its receiver.
+/// </summary>
+public class comPing : COM
+{
+	public override void Execute(uThoreClient uTC, ArrayList D)
+	{
+		ComEventSystem.comPing = D;
+	}
+}

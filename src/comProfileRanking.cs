@@ -1,0 +1,12 @@
+using System.Collections;
+
+/// <summary>
+/// Hands the ProfileRanking message on to its receiver.
+/// </summary>
+public class comProfileRanking : COM
+{
+	public override void Execute(uThoreClient uTC, ArrayList D)
+	{
+		winProfileRanking.SetFromCom(D);
+	}
+}

@@ -1,0 +1,12 @@
+using System.Collections;
+
+/// <summary>
+/// Hands the ShopSets message on to its receiver.
+/// </summary>
+public class comShopSets : COM
+{
+	public override void Execute(uThoreClient uTC, ArrayList D)
+	{
+		winShopSets.SetFromCom(D);
+	}
+}

@@ -1,0 +1,12 @@
+using System.Collections;
+
+/// <summary>
+/// Hands the Spawn message on to its receiver.
+/// </summary>
+public class comSpawn : COM
+{
+	public override void Execute(uThoreClient uTC, ArrayList D)
+	{
+		ComEventSystem.comSpawn = D;
+	}
+}

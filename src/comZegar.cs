@@ -1,0 +1,13 @@
+using System.Collections;
+using UnityToolbag;
+
+/// <summary>
+/// Hands the match clock [status, ms] on to Zegar on the main thread.
+/// </summary>
+public class comZegar : COM
+{
+	public override void Execute(uThoreClient uTC, ArrayList D)
+	{
+		Dispatcher.InvokeAsync(() => Zegar.SetFromCom(D));
+	}
+}
