@@ -1,8 +1,9 @@
+using Talteno.Pooling;
 using UnityEngine;
 
 /// <summary>
 /// Marker under another player showing the progress of an effect on them. It follows
-/// targetTransfrom and hides itself once that is gone.
+/// targetTransfrom and goes back to its pool (or hides) once that is gone.
 /// </summary>
 public class SelectionTelegraph : MonoBehaviour
 {
@@ -55,7 +56,15 @@ public class SelectionTelegraph : MonoBehaviour
     {
         if (targetTransfrom == null)
         {
-            gameObject.SetActive(false);
+            var poolMember = GetComponent<PoolMember>();
+            if (poolMember != null)
+            {
+                poolMember.ReturnToPool();
+            }
+            else
+            {
+                gameObject.SetActive(false);
+            }
             return;
         }
         transform.position = targetTransfrom.position;

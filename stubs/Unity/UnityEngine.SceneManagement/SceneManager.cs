@@ -16,8 +16,8 @@ namespace UnityEngine.SceneManagement
     /// <summary>Loads happen at the end of the frame (Host.Step); Single mode destroys what is not DontDestroyOnLoad.</summary>
     public static class SceneManager
     {
-        internal static readonly Dictionary<int, string> s_names = new Dictionary<int, string>();
-        internal static readonly HashSet<int> s_loaded = new HashSet<int>();
+        internal static readonly Dictionary<int, string> s_names = new();
+        internal static readonly HashSet<int> s_loaded = new();
         static int s_active, s_next;
 
         static SceneManager() => Reset();

@@ -20,10 +20,10 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<int, float> m_floats = new Dictionary<int, float>();
-        readonly Dictionary<int, int> m_ints = new Dictionary<int, int>();
-        readonly Dictionary<int, bool> m_bools = new Dictionary<int, bool>();
-        readonly HashSet<int> m_triggers = new HashSet<int>();
+        readonly Dictionary<int, float> m_floats = new();
+        readonly Dictionary<int, int> m_ints = new();
+        readonly Dictionary<int, bool> m_bools = new();
+        readonly HashSet<int> m_triggers = new();
 
         /// <summary>Stand-in only: what GetCurrentAnimatorStateInfo returns; the host sets it.</summary>
         public AnimatorStateInfo currentStateInfo;

@@ -16,7 +16,7 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour m_owner;
         internal bool m_done;
-        readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
+        readonly Stack<IEnumerator> m_stack = new();
         Func<bool> m_ready;
         Coroutine m_waitingOn;
         int m_frame;

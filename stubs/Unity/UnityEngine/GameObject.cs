@@ -12,7 +12,7 @@ namespace UnityEngine
     /// </summary>
     public sealed class GameObject : Object
     {
-        internal readonly List<Component> m_components = new List<Component>();
+        internal readonly List<Component> m_components = new();
         internal bool m_activeSelf = true, m_dontDestroy, m_prefab;
 
         public int layer { get; set; }
@@ -147,19 +147,6 @@ namespace UnityEngine
                     foreach (Component c in t.gameObject.m_components)
                         if (c is T found) return found;
             return default;
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) =>
-            GetComponentsInChildren<Component>(includeInactive).FirstOrDefault(type.IsInstanceOfType);
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) =>
-            GetComponentsInChildren<Component>(includeInactive).Where(type.IsInstanceOfType).ToArray();
-
-        public Component GetComponentInParent(Type type, bool includeInactive = false)
-        {
-            for (Transform t = transform; (object)t != null; t = t.m_parent)
-                if ((includeInactive || t.gameObject.activeInTree) && t.gameObject.GetComponent(type) is Component c) return c;
-            return null;
         }
 
         static void Collect<T>(GameObject go, bool includeInactive, List<T> found, bool first)

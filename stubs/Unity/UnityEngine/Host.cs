@@ -13,21 +13,18 @@ namespace UnityEngine
 {
     /// <summary>
     /// What the Unity player does around the game code. A frame (Step): Time advances, pending Starts, Updates,
-    /// coroutines, Tick (tweens and the like), LateUpdates, due destroys, pending scene loads.
+    /// coroutines, LateUpdates, due destroys, pending scene loads.
     /// </summary>
     public static class Host
     {
-        internal static readonly List<GameObject> s_objects = new List<GameObject>();
-        internal static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
-        internal static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
-        static readonly List<(Object obj, float time)> s_destroys = new List<(Object, float)>();
-        internal static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
-        internal static readonly Dictionary<string, Object> s_resources = new Dictionary<string, Object>();
-        internal static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> s_sceneLoads = new List<(string, LoadSceneMode, AsyncOperation)>();
-        static readonly Dictionary<(Type, string), MethodInfo> s_messages = new Dictionary<(Type, string), MethodInfo>();
-
-        /// <summary>Called each frame after the coroutines, before LateUpdate (tweens hook here). Reset keeps it.</summary>
-        public static event Action Tick;
+        internal static readonly List<GameObject> s_objects = new();
+        internal static readonly List<MonoBehaviour> s_behaviours = new();
+        internal static readonly List<Coroutine> s_coroutines = new();
+        static readonly List<(Object obj, float time)> s_destroys = new();
+        internal static readonly Dictionary<string, Action> s_scenes = new();
+        internal static readonly Dictionary<string, Object> s_resources = new();
+        internal static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> s_sceneLoads = new();
+        static readonly Dictionary<(Type, string), MethodInfo> s_messages = new();
 
         /// <summary>Live objects, in creation order (prefabs included).</summary>
         public static IEnumerable<GameObject> Objects => s_objects.FindAll(o => !o.m_destroyed);
@@ -72,8 +69,6 @@ namespace UnityEngine
                 if (Runs(mb) && mb.m_started) Send(mb, "Update");
             foreach (Coroutine c in s_coroutines.ToArray())
                 if (!c.m_done) c.Resume();
-            try { Tick?.Invoke(); }
-            catch (Exception e) { Debug.LogException(e); }
             foreach (MonoBehaviour mb in s_behaviours.ToArray())
                 if (Runs(mb) && mb.m_started) Send(mb, "LateUpdate");
             DestroyDue();
@@ -104,6 +99,11 @@ namespace UnityEngine
         {
             foreach (GameObject go in s_objects.ToArray())
                 if ((object)go.transform.m_parent == null) DestroyNow(go);
+            foreach (GameObject go in s_objects.ToArray())   // any made by OnDestroy handlers
+            {
+                go.m_destroyed = true;
+                go.m_components.ForEach(c => c.m_destroyed = true);
+            }
             s_objects.Clear();
             s_behaviours.Clear();
             s_coroutines.Clear();
@@ -246,7 +246,7 @@ namespace UnityEngine
 
         /// <summary>A [Serializable] class of the game's (not an engine object, string, delegate or System type).</summary>
         internal static bool IsPlainSerializable(Type t) =>
-            t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t)
+            t.IsClass && !t.IsAbstract && !t.IsArray && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t)
             && !typeof(Delegate).IsAssignableFrom(t) && t != typeof(string) && !(t.Namespace ?? "").StartsWith("System");
 
         internal static object New(Type t) =>

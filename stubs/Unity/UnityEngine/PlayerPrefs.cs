@@ -11,9 +11,9 @@ namespace UnityEngine
     {
         class Store
         {
-            public Dictionary<string, int> ints = new Dictionary<string, int>();
-            public Dictionary<string, float> floats = new Dictionary<string, float>();
-            public Dictionary<string, string> strings = new Dictionary<string, string>();
+            public Dictionary<string, int> ints = new();
+            public Dictionary<string, float> floats = new();
+            public Dictionary<string, string> strings = new();
         }
 
         static readonly object s_lock = new object();

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class Shader : Object
     {
-        internal static readonly Dictionary<int, object> s_globals = new Dictionary<int, object>();
+        internal static readonly Dictionary<int, object> s_globals = new();
 
         /// <summary>The same id for the same name in every run (Animator.StringToHash's hash).</summary>
         public static int PropertyToID(string name) => Animator.StringToHash(name);
@@ -20,7 +20,7 @@ namespace UnityEngine
     /// <summary>Properties by id; HasProperty is true for the ones set so far (the host seeds them).</summary>
     public class Material : Object
     {
-        readonly Dictionary<int, object> m_props = new Dictionary<int, object>();
+        readonly Dictionary<int, object> m_props = new();
         internal Renderer m_owner;
 
         public Material(Shader shader) { name = ""; }

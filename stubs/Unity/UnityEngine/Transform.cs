@@ -11,7 +11,7 @@ namespace UnityEngine
         internal Quaternion m_rot = Quaternion.identity;
         internal Vector3 m_scale = Vector3.one;
         internal Transform m_parent;
-        internal readonly List<Transform> m_children = new List<Transform>();
+        internal readonly List<Transform> m_children = new();
 
         protected Transform() { }
 
