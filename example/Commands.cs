@@ -1,0 +1,70 @@
+// The typed input of the example: one line, one command, applied on the main thread.
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// type &lt;object&gt; &lt;text&gt;, click &lt;object&gt;, show &lt;object&gt;, axis &lt;h&gt; &lt;v&gt;,
+/// mouse &lt;x&gt; &lt;y&gt; &lt;down|up&gt;, quit. Objects are found by name among the active ones.
+/// </summary>
+public static class Commands
+{
+    public const string Help = "commands: type <object> <text> | click <object> | show <object> | axis <h> <v> | mouse <x> <y> <down|up> | quit";
+
+    /// <summary>Applies one line, writing what it has to say to output; false for quit.</summary>
+    public static bool Apply(string line, TextWriter output)
+    {
+        string[] w = line.Trim().Split(' ', 3);
+        GameObject go = w.Length > 1 ? GameObject.Find(w[1]) : null;
+        switch (w[0])
+        {
+            case "": return true;
+            case "quit": return false;
+            case "type" when go != null && go.GetComponent<TMP_InputField>() != null:
+                go.GetComponent<TMP_InputField>().text = w.Length > 2 ? w[2] : "";
+                return true;
+            case "click" when go != null:
+                var handlers = go.GetComponentsInChildren<IPointerClickHandler>().Where(h => ((Component)h).gameObject == go).ToArray();
+                foreach (IPointerClickHandler h in handlers) h.OnPointerClick(new PointerEventData(EventSystem.current));
+                if (handlers.Length == 0) output.WriteLine(w[1] + " takes no clicks");
+                return true;
+            case "show" when w.Length > 1:
+                // An inactive object is shown too, to say so.
+                go ??= Host.Objects.FirstOrDefault(o => o.name == w[1]);
+                if (go != null) Show(go, output, "");
+                else output.WriteLine("no object " + w[1]);
+                return true;
+            case "axis" when w.Length == 3 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float h)
+                                          && float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float v):
+                if (AwsomeRewiredManager.Exists) AwsomeRewiredManager.Instance.moveAxis = new Vector2(h, v);
+                else output.WriteLine("no AwsomeRewiredManager");
+                return true;
+            case "mouse" when w.Length == 3 && w[2].Split(' ') is [var ys, var b] && (b == "down" || b == "up")
+                                           && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+                                           && float.TryParse(ys, NumberStyles.Float, CultureInfo.InvariantCulture, out float y):
+                Input.SetMouse(new Vector3(x, y, 0), b == "down");
+                return true;
+            case "type" or "click":
+                output.WriteLine(w.Length > 1 ? "no active object " + w[1] + (w[0] == "type" ? " with an input field" : "") : Help);
+                return true;
+            default:
+                output.WriteLine(Help);
+                return true;
+        }
+    }
+
+    /// <summary>The object's state and texts, then its children's, indented.</summary>
+    static void Show(GameObject go, TextWriter output, string indent)
+    {
+        string line = indent + go.name + ": " + (go.activeInHierarchy ? "active" : "inactive");
+        if (go.GetComponent<TMP_Text>() is TMP_Text text) line += ", text \"" + Escape(text.text) + "\"";
+        if (go.GetComponent<TMP_InputField>() is TMP_InputField input) line += ", input \"" + Escape(input.text) + "\"";
+        output.WriteLine(line);
+        foreach (Transform child in go.transform) Show(child.gameObject, output, indent + "  ");
+    }
+
+    static string Escape(string s) => (s ?? "").Replace("\n", "\\n");
+}
