@@ -1,0 +1,76 @@
+extern alias server;
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the server stand-in in-process and the example's start scene on the engine stand-in, stepping
+/// frames as the player would. One harness a test; the game's static events are cleared between tests.
+/// </summary>
+public sealed class Harness : IDisposable
+{
+    public server::GameServer.Server Server;
+    public readonly StartSettings Settings = new StartSettings();
+    public readonly StringWriter Output = new StringWriter();
+    readonly TextWriter _stdout = Console.Out;
+
+    public Harness(bool withServer = true, string prefsFile = null)
+    {
+        Console.SetOut(TextWriter.Synchronized(Output));
+        Host.Reset();
+        foreach (FieldInfo f in typeof(GameManager).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+            if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && !f.FieldType.ContainsGenericParameters && !f.DeclaringType.ContainsGenericParameters)
+                f.SetValue(null, null);
+        GameManager.Inited = false;
+        Server = new server::GameServer.Server(0, 0, null, null);
+        Server.Start();
+        Settings.MasterPort = Server.MasterPort;
+        Settings.Http = "http://127.0.0.1:" + Server.HttpPort;
+        Settings.PrefsFile = prefsFile ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+        if (!withServer) Server.Stop();
+        StartScene.Build(Settings);
+    }
+
+    /// <summary>Steps frames of 1/30 s in real time until the condition holds; false after the timeout.</summary>
+    public bool StepUntil(Func<bool> condition, float seconds = 10)
+    {
+        var end = DateTime.Now.AddSeconds(seconds);
+        while (DateTime.Now < end)
+        {
+            Host.Step(1 / 30f);
+            if (condition()) return true;
+            Thread.Sleep(5);
+        }
+        return false;
+    }
+
+    public void Step(float seconds)
+    {
+        StepUntil(() => false, seconds);
+    }
+
+    /// <summary>A typed input line, as the example applies it; returns what it printed.</summary>
+    public string Type(string line)
+    {
+        var w = new StringWriter();
+        Commands.Apply(line, w);
+        return w.ToString();
+    }
+
+    public static GameObject Find(string name) => Host.Objects.OfType<GameObject>().FirstOrDefault(o => o.name == name);
+
+    public bool Active(string name) => Find(name) is GameObject o && o.activeInHierarchy;
+
+    public void Dispose()
+    {
+        Server.Stop();
+        Host.Reset();
+        Console.SetOut(_stdout);
+    }
+}
