@@ -5,6 +5,7 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 /// <summary>
 /// type &lt;object&gt; &lt;text&gt;, click &lt;object&gt;, show &lt;object&gt;, axis &lt;h&gt; &lt;v&gt;,
@@ -25,6 +26,9 @@ public static class Commands
             case "quit": return false;
             case "type" when go != null && go.GetComponent<TMP_InputField>() != null:
                 go.GetComponent<TMP_InputField>().text = w.Length > 2 ? w[2] : "";
+                return true;
+            case "type" when go != null && go.GetComponent<TMP_Dropdown>() is TMP_Dropdown d && w.Length > 2 && d.options.FindIndex(o => o.text == w[2]) is int i and >= 0:
+                d.value = i;
                 return true;
             case "click" when go != null:
                 var handlers = go.GetComponentsInChildren<IPointerClickHandler>().Where(h => ((Component)h).gameObject == go).ToArray();
@@ -62,6 +66,11 @@ public static class Commands
         string line = indent + go.name + ": " + (go.activeInHierarchy ? "active" : "inactive");
         if (go.GetComponent<TMP_Text>() is TMP_Text text) line += ", text \"" + Escape(text.text) + "\"";
         if (go.GetComponent<TMP_InputField>() is TMP_InputField input) line += ", input \"" + Escape(input.text) + "\"";
+        if (go.GetComponent<Image>() is Image image && image.sprite != null) line += ", sprite " + image.sprite.name;
+        if (go.GetComponent<ScrollRect>() is ScrollRect scroll) line += ", scroll position " + scroll.verticalNormalizedPosition.ToString(CultureInfo.InvariantCulture);
+        if (go.GetComponent<AutoMotionAnimation>() is AutoMotionAnimation motion)
+            line += ", position " + go.transform.position + ", speed " + (System.MathF.Round(motion.targetSpeed, 2) + 0f).ToString(CultureInfo.InvariantCulture);
+        if (go.GetComponent<AudioSource>() is AudioSource audio && audio.lastPlayedClip != null) line += ", played " + audio.lastPlayedClip.name;
         output.WriteLine(line);
         foreach (Transform child in go.transform) Show(child.gameObject, output, indent + "  ");
     }

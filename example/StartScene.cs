@@ -73,13 +73,20 @@ public static class StartScene
         Root("NetworkClientManager").AddComponent<NetworkClientManager>();
         GameObject gameManager = Root("GameManager");
         gameManager.AddComponent<GameManager>();
+        gameManager.AddComponent<ModelLoader>();
         Child("Initializator", gameManager).AddComponent<Initializator>();
-        SetField(Root("AudioManager").AddComponent<AudioManager>(), "_masterMixer", new AudioMixer { name = "MasterMixer" });
+        var audio = Root("AudioManager").AddComponent<AudioManager>();
+        SetField(audio, "_masterMixer", new AudioMixer { name = "MasterMixer" });
+        SetField(audio, "m_sfxGUI", Child("SfxGUI", audio.gameObject).AddComponent<AudioSource>());
         Root("InitCanvas").AddComponent<InitCanvas>();
         BuildWorldCanvas(Root("WorldCanvas"));
         BuildPopups(Root("PopupManager"));
 
         foreach (GameObject root in roots) root.SetActive(true);
+        // The start scene's managers and popups stay across the hideout's and the maps' scene loads.
+        foreach (GameObject root in roots) UnityEngine.Object.DontDestroyOnLoad(root);
+        HideoutScene.Register();
+        MapScene.Register();
 
         ServerSettings profile = ServerConfig.get();
         profile.Host = settings.MasterHost;
@@ -113,6 +120,17 @@ public static class StartScene
         register.alarmLogText = Add<TextMeshProUGUI>("RegisterAlarmText", register);
         register.registerButton = Add<Button>("RegisterButton", register);
         register.backButton = Add<Button>("ShowLoginButton", register);
+        // The flags: CreateFlags fills the scroll view's content with copies of the prefab, named <country name><symbol>.
+        var flags = Child("Flags", register.gameObject).AddComponent<FixedElementsScrollView>();
+        GameObject content = Child("FlagsContent", flags.gameObject);
+        var scroll = flags.gameObject.AddComponent<ScrollRect>();
+        scroll.content = (RectTransform)content.transform;
+        SetField(flags, "scrollRect", scroll);
+        SetField(flags, "autoGrid", content.AddComponent<AutoGridLayout>());
+        var flag = new GameObject("Flag", typeof(RectTransform)).AddComponent<CountryChooseComponent>();
+        flag.flag = Add<Image>("FlagImage", flag);
+        flag.highlight = Child("FlagSelected", flag.gameObject, false);
+        register.countryComponentPrefab = Host.Prefab(flag);
 
         // Its Awake (at the popup's first opening) finds the two windows among its children.
         SetField(loginPopup.AddComponent<CredentialsController>(), "loadingGameObject", loading);
@@ -133,6 +151,10 @@ public static class StartScene
         var loadingPopup = Child("LoadingPopup", root, false).AddComponent<LoadingPopup>();
         loadingPopup.assetNameText = Add<TextMeshProUGUI>("LoadingAssetName", loadingPopup);
         loadingPopup.progressText = Add<TextMeshProUGUI>("LoadingProgress", loadingPopup);
+
+        var loadingScreen = Child("LoadingScreen", root, false).AddComponent<LoadingScreen>();
+        loadingScreen.mapNameText = Add<TextMeshProUGUI>("LoadingMapName", loadingScreen);
+        loadingScreen.modeText = Add<TextMeshProUGUI>("LoadingMode", loadingScreen);
     }
 
     static void BuildWorldCanvas(GameObject root)
@@ -171,7 +193,7 @@ public static class StartScene
         return stats;
     }
 
-    static GameObject Child(string name, GameObject parent, bool active = true)
+    internal static GameObject Child(string name, GameObject parent, bool active = true)
     {
         var go = new GameObject(name, typeof(RectTransform));
         go.transform.SetParent(parent.transform, false);
@@ -179,10 +201,10 @@ public static class StartScene
         return go;
     }
 
-    static T Add<T>(string name, Component parent) where T : Component => Child(name, parent.gameObject).AddComponent<T>();
+    internal static T Add<T>(string name, Component parent) where T : Component => Child(name, parent.gameObject).AddComponent<T>();
 
     /// <summary>A private [SerializeField] field, as the inspector sets it.</summary>
-    static void SetField(object target, string field, object value)
+    internal static void SetField(object target, string field, object value)
     {
         for (Type t = target.GetType(); t != null; t = t.BaseType)
         {

@@ -16,6 +16,6 @@ public class LogoutButton : MonoBehaviour, IPointerClickHandler {
         GameManager.Inited = false;
         InitCanvas.Show();
         Singleton<PopupManager>.Instance.GetPopup<LoginPopup>().Open();
-        LobbyUI.Active(false);
+        AreaUI.LobbyUIViews.Instance.gameObject.SetActive(false);
     }
 }

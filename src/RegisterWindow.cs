@@ -32,6 +32,7 @@ public class RegisterWindow : UICredentialsWindow {
     /// </summary>
     private void Start() {
         _fixedScrollView = GetComponentInChildren<FixedElementsScrollView>();
+        CreateFlags();
 
         registerButton.onClick.AddListener(Register);
         nickInput.onValueChanged.AddListener(OnValueChange);

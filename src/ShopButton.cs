@@ -16,11 +16,12 @@ public class ShopButton : MonoBehaviour, IPointerClickHandler
     protected string id;
 
     /// <summary>
-    /// The name is the id's translation (the id itself without one).
+    /// The name is the id's translation (the id itself without one); the object is named after the id.
     /// </summary>
     public void set(string id, string price, string amount)
     {
         this.id = id;
+        name = id;
         Name.text = GameData.TranslateIT(id);
         Price.text = price;
         Amount.text = amount;

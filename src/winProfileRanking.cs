@@ -100,7 +100,7 @@ public class winProfileRanking : WIN<winProfileRanking>
             bool IsMe = GameData.isMyUID(UID);
 
             var T = Instantiate(ItemPrefab, Content);
-            T.Set(Pos, UID, NAME, SCORE);
+            T.Set(Pos, SCORE, NAME, UID);
             T.gameObject.SetActive(true);
 
         }

@@ -9,7 +9,7 @@ using System.Text.Json;
 
 namespace GameServer
 {
-    public class Settings { public string Version; public string Secret; public int StartCash; public int StartTokens; }
+    public class Settings { public string Version; public string Secret; public int StartCash; public int StartTokens; public string[] Maps; }
     public class CountryData { public int Id; public string Symbol; public string Name; public string OfficialName; }
     public class LanguageData : CountryData { public string Texts; }
     public class CharacterData { public string Id; public int Cash; public int Tokens; }
@@ -46,6 +46,10 @@ namespace GameServer
     {
         public int Uid; public string Nick; public string Email; public string PassHash; public int CountryId;
         public int Cash; public int Tokens; public string Selected;
+        /// <summary>The character ids the account owns (bought with a set).</summary>
+        public List<string> Owned = new List<string>();
+        /// <summary>The matches played on the world server, oldest first (Profile.cs).</summary>
+        public List<MatchRecord> Matches = new List<MatchRecord>();
     }
 
     /// <summary>
@@ -96,6 +100,12 @@ namespace GameServer
             }
             Save();
             return a;
+        }
+
+        public List<Account> All()
+        {
+            lock (list)
+                return list.ToList();
         }
 
         public bool CheckPass(Account a, string pass) => a.PassHash == Hash(a.Email, pass);

@@ -80,6 +80,8 @@ namespace GameServer
         /// <summary>The ServerType number (0 Master, 1 World) this host answers pings with.</summary>
         public readonly int ServerType;
         public readonly Dictionary<string, Action<Session, ArrayList>> Handlers = new Dictionary<string, Action<Session, ArrayList>>();
+        /// <summary>Raised when a connection has ended.</summary>
+        public Action<Session> Closed;
         public int Port { get; private set; }
         readonly List<Session> sessions = new List<Session>();
         TcpListener listener;
@@ -130,6 +132,7 @@ namespace GameServer
         {
             lock (sessions)
                 sessions.Remove(s);
+            Closed?.Invoke(s);
         }
 
         internal void Dispatch(Session s, short id, byte[] payload)

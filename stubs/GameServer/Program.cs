@@ -32,6 +32,7 @@ namespace GameServer
             server.Start();
             Console.WriteLine($"master listening on 127.0.0.1:{server.MasterPort}");
             Console.WriteLine($"http listening on http://127.0.0.1:{server.HttpPort}/");
+            Console.WriteLine($"world listening on 127.0.0.1:{server.WorldServer.Port}");
             var stop = new ManualResetEventSlim();
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
             AppDomain.CurrentDomain.ProcessExit += (s, e) => stop.Set();

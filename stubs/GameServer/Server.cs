@@ -35,6 +35,11 @@ namespace GameServer
             Master.Handlers["Register"] = Register;
             Master.Handlers["Login"] = Login;
             Master.Handlers["Fighters"] = Fighters;
+            AddShop();
+            AddProfile();
+            AddLobby();
+            AddQueue();
+            AddWorld();
             Http = new HttpHost(httpPort);
             Http.Routes["json"] = LanguageJson;
             Http.Routes["AssetBundles"] = AssetBundles;
@@ -44,12 +49,14 @@ namespace GameServer
         public void Start()
         {
             Master.Start();
+            StartWorld();
             Http.Start();
         }
 
         public void Stop()
         {
             Master.Stop();
+            StopWorld();
             Http.Stop();
         }
 

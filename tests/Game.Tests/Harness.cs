@@ -20,7 +20,7 @@ public sealed class Harness : IDisposable
     public readonly StringWriter Output = new StringWriter();
     readonly TextWriter _stdout = Console.Out;
 
-    public Harness(bool withServer = true, string prefsFile = null)
+    public Harness(bool withServer = true, string prefsFile = null, string statePath = null)
     {
         Console.SetOut(TextWriter.Synchronized(Output));
         Host.Reset();
@@ -28,7 +28,12 @@ public sealed class Harness : IDisposable
             if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && !f.FieldType.ContainsGenericParameters && !f.DeclaringType.ContainsGenericParameters)
                 f.SetValue(null, null);
         GameManager.Inited = false;
-        Server = new server::GameServer.Server(0, 0, null, null);
+        // ModelLoader caches the session's model prefabs, which Host.Reset destroys.
+        foreach (FieldInfo f in typeof(ModelLoader).GetFields(BindingFlags.Static | BindingFlags.NonPublic)) (f.GetValue(null) as System.Collections.IDictionary)?.Clear();
+        // A WIN<T> window keeps the master connection of the first run in a static.
+        foreach (Type t in typeof(GameManager).Assembly.GetTypes().Where(t => t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(WIN<>)))
+            t.BaseType.GetField("mServer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        Server = new server::GameServer.Server(0, 0, null, statePath);
         Server.Start();
         Settings.MasterPort = Server.MasterPort;
         Settings.Http = "http://127.0.0.1:" + Server.HttpPort;

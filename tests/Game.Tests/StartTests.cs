@@ -54,6 +54,8 @@ public class StartTests
         stream.Write([.. Frame(222), .. Frame(333)]);
 
         Assert.True(h.StepUntil(() => received.Count == 3));
+        // Two workers share the queue, so the order of arrival is not kept.
+        received.Sort();
         Assert.Equal(new ArrayList { 111L, 222L, 333L }, received);
         listener.Stop();
     }

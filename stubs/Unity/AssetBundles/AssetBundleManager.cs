@@ -98,7 +98,7 @@ namespace AssetBundles
     }
 
     /// <summary>
-    /// Downloads the manifest and the bundles over HTTP from the source URL, one download per bundle,
+    /// Downloads the manifest and the bundles over HTTP from the source URL, one download per bundle URL,
     /// counting bytes as they arrive (a failed download is retried by the next load of that bundle).
     /// </summary>
     public class AssetBundleManager
@@ -144,9 +144,9 @@ namespace AssetBundles
         {
             lock (s_Downloads)
             {
-                if (s_Downloads.TryGetValue(bundle, out Download d) && !d.task.IsFaulted) return d;
-                d = new Download();
                 string url = Url(bundle);
+                if (s_Downloads.TryGetValue(url, out Download d) && !d.task.IsFaulted) return d;
+                d = new Download();
                 d.task = Task.Run(() => Logged(url, async () =>
                 {
                     using var response = await s_Http.GetAsync(url, HttpCompletionOption.ResponseHeadersRead);
@@ -158,14 +158,14 @@ namespace AssetBundles
                         Interlocked.Add(ref d.bytes, n);
                     return true;
                 }));
-                s_Downloads[bundle] = d;
+                s_Downloads[url] = d;
                 return d;
             }
         }
 
         static Download Find(string bundle)
         {
-            lock (s_Downloads) return s_Downloads.TryGetValue(bundle, out Download d) ? d : null;
+            lock (s_Downloads) return s_Downloads.TryGetValue(Url(bundle), out Download d) ? d : null;
         }
 
         /// <summary>Starts (or joins) the bundle's download and waits for its end.</summary>
@@ -229,6 +229,7 @@ namespace AssetBundles
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 var go = Host.Prefab(new GameObject(asset));
+                if (bundle.StartsWith("av_")) go.AddComponent<Animator>(); // a character model, as every model prefab, has one
                 created = type == typeof(GameObject) ? go : go.GetComponent(type) ?? go.AddComponent(type);
             }
             else

@@ -5,7 +5,8 @@ using UnityEngine.UI;
 namespace Talteno.Development.SDK.Manager
 {
     /// <summary>
-    /// Login form: its login button raises CredentialsRequest(email, password).
+    /// Login form: its login button raises CredentialsRequest(email, password); a login error shows
+    /// its translated key in alarmLogText.
     /// </summary>
     public class LoginWindow : UICredentialsWindow
     {
@@ -20,6 +21,7 @@ namespace Talteno.Development.SDK.Manager
         {
             base.Init();
             loginButton.onClick.AddListener(() => CredentialsRequest?.Invoke(emailInput.text, passwordInput.text));
+            ComEventSystem.OnLoginError += (error) => { alarmLogText.text = GameData.languageData.GetTextValue(error); };
         }
     }
 }
