@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -24,8 +25,9 @@ public static class Commands
         {
             case "": return true;
             case "quit": return false;
-            case "type" when go != null && go.GetComponent<TMP_InputField>() != null:
-                go.GetComponent<TMP_InputField>().text = w.Length > 2 ? w[2] : "";
+            case "type" when go != null && go.GetComponent<TMP_InputField>() is TMP_InputField field:
+                field.text = w.Length > 2 ? w[2] : "";
+                field.onEndEdit.Invoke(field.text);
                 return true;
             case "type" when go != null && go.GetComponent<TMP_Dropdown>() is TMP_Dropdown d && w.Length > 2 && d.options.FindIndex(o => o.text == w[2]) is int i and >= 0:
                 d.value = i;
@@ -71,6 +73,9 @@ public static class Commands
         if (go.GetComponent<AutoMotionAnimation>() is AutoMotionAnimation motion)
             line += ", position " + go.transform.position + ", speed " + (System.MathF.Round(motion.targetSpeed, 2) + 0f).ToString(CultureInfo.InvariantCulture);
         if (go.GetComponent<AudioSource>() is AudioSource audio && audio.lastPlayedClip != null) line += ", played " + audio.lastPlayedClip.name;
+        if (go.GetComponent<GraphicsManager>() != null) line += ", quality level " + QualitySettings.GetQualityLevel();
+        if (go.GetComponent<AudioManager>()?.masterMixer is AudioMixer mixer && mixer.GetFloat("musicVolume", out float music) && mixer.GetFloat("sfxVolume", out float sfx))
+            line += ", mixer musicVolume " + music.ToString(CultureInfo.InvariantCulture) + ", sfxVolume " + sfx.ToString(CultureInfo.InvariantCulture);
         output.WriteLine(line);
         foreach (Transform child in go.transform) Show(child.gameObject, output, indent + "  ");
     }

@@ -25,6 +25,7 @@ public static partial class HideoutScene
     static partial void AddShop(Transform canvas);
     static partial void AddProfile(Transform canvas);
     static partial void AddPlay(Transform canvas);
+    static partial void AddMisc(Transform canvas);
 
     /// <summary>The scene, and the Resources asset its code asks for: the sound library, a blank clip per key.</summary>
     public static void Register()
@@ -72,6 +73,7 @@ public static partial class HideoutScene
         AddShop(canvas);
         AddProfile(canvas);
         AddPlay(canvas);
+        AddMisc(canvas);
         lobby.views = Views.ToArray();
         lobby.shopWindows = ShopWindows.ToArray();
 

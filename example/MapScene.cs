@@ -17,10 +17,10 @@ public static partial class MapScene
         foreach (string map in Maps) Host.RegisterScene(map, Build);
     }
 
-    /// <summary>The root "Map" with LeaveArenaButton (asks first) and EndMatchButton (leaves at once).</summary>
+    /// <summary>The root "MapRoot" with LeaveArenaButton (asks first) and EndMatchButton (leaves at once).</summary>
     public static void Build()
     {
-        var root = new GameObject("Map", typeof(RectTransform));
+        var root = new GameObject("MapRoot", typeof(RectTransform));
         root.SetActive(false);
         StartScene.Child("LeaveArenaButton", root).AddComponent<LeaveArenaButton>();
         StartScene.Child("EndMatchButton", root).AddComponent<EndMatchButton>();

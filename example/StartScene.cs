@@ -78,6 +78,7 @@ public static class StartScene
         var audio = Root("AudioManager").AddComponent<AudioManager>();
         SetField(audio, "_masterMixer", new AudioMixer { name = "MasterMixer" });
         SetField(audio, "m_sfxGUI", Child("SfxGUI", audio.gameObject).AddComponent<AudioSource>());
+        Root("GraphicsManager").AddComponent<GraphicsManager>();
         Root("InitCanvas").AddComponent<InitCanvas>();
         BuildWorldCanvas(Root("WorldCanvas"));
         BuildPopups(Root("PopupManager"));

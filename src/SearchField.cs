@@ -4,9 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A search input with a button: editing raises OnValueChanged, the button OnSearchButtonHit,
-/// both with the current text. OnEditEnd belongs to the end of editing, which the engine stand-in's
-/// input field does not report, so nothing raises it here.
+/// A search input with a button: editing raises OnValueChanged, the end of editing OnEditEnd, the
+/// button OnSearchButtonHit, each with the current text.
 /// </summary>
 public class SearchField : MonoBehaviour
 {
@@ -20,6 +19,7 @@ public class SearchField : MonoBehaviour
     void Awake()
     {
         input.onValueChanged.AddListener(value => OnValueChanged?.Invoke(value));
+        input.onEndEdit.AddListener(value => OnEditEnd?.Invoke(value));
         searchButton.onClick.AddListener(() => OnSearchButtonHit?.Invoke(input.text));
     }
 }

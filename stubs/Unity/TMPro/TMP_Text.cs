@@ -21,14 +21,16 @@ namespace TMPro
 
     public class TextMeshProUGUI : TMP_Text { }
 
-    /// <summary>Setting a different text raises onValueChanged with it.</summary>
+    /// <summary>Setting a different text raises onValueChanged with it; the host raises onEndEdit when typing ends.</summary>
     public class TMP_InputField : Selectable
     {
         public class OnChangeEvent : UnityEvent<string> { }
+        public class SubmitEvent : UnityEvent<string> { }
 
         string m_Text = "";
 
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
 
         public string text
         {
