@@ -66,12 +66,13 @@ public static class Commands
     static void Show(GameObject go, TextWriter output, string indent)
     {
         string line = indent + go.name + ": " + (go.activeInHierarchy ? "active" : "inactive");
-        if (go.GetComponent<TMP_Text>() is TMP_Text text) line += ", text \"" + Escape(text.text) + "\"";
+        if (go.GetComponent<TMP_Text>() is TMP_Text text) line += ", text \"" + Escape(text.text) + "\"" + (text.color.Equals(Color.white) ? "" : ", colour " + (Color32)text.color);
         if (go.GetComponent<TMP_InputField>() is TMP_InputField input) line += ", input \"" + Escape(input.text) + "\"";
         if (go.GetComponent<Image>() is Image image && image.sprite != null) line += ", sprite " + image.sprite.name;
         if (go.GetComponent<ScrollRect>() is ScrollRect scroll) line += ", scroll position " + scroll.verticalNormalizedPosition.ToString(CultureInfo.InvariantCulture);
         if (go.GetComponent<AutoMotionAnimation>() is AutoMotionAnimation motion)
             line += ", position " + go.transform.position + ", speed " + (System.MathF.Round(motion.targetSpeed, 2) + 0f).ToString(CultureInfo.InvariantCulture);
+        line += MapScene.Describe(go);
         if (go.GetComponent<AudioSource>() is AudioSource audio && audio.lastPlayedClip != null) line += ", played " + audio.lastPlayedClip.name;
         if (go.GetComponent<GraphicsManager>() != null) line += ", quality level " + QualitySettings.GetQualityLevel();
         if (go.GetComponent<AudioManager>()?.masterMixer is AudioMixer mixer && mixer.GetFloat("musicVolume", out float music) && mixer.GetFloat("sfxVolume", out float sfx))

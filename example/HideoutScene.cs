@@ -66,9 +66,7 @@ public static partial class HideoutScene
         CurrencyText("CashText", canvas, Currency.Cash);
         CurrencyText("TokensText", canvas, Currency.Token);
         StartScene.Child("LogoutButton", canvasGo).AddComponent<LogoutButton>();
-        var ping = StartScene.Child("Ping", canvasGo).AddComponent<PingSender>();
-        ping.PingText = StartScene.Add<TextMeshProUGUI>("PingText", ping);
-        ping.WifiIcon = StartScene.Add<UnityEngine.UI.Image>("WifiIcon", ping);
+        MapScene.Ping(canvasGo, ServerType.Master);
 
         AddShop(canvas);
         AddProfile(canvas);

@@ -78,6 +78,8 @@ public static class StartScene
         var audio = Root("AudioManager").AddComponent<AudioManager>();
         SetField(audio, "_masterMixer", new AudioMixer { name = "MasterMixer" });
         SetField(audio, "m_sfxGUI", Child("SfxGUI", audio.gameObject).AddComponent<AudioSource>());
+        SetField(audio, "m_sfxAnnounce", Child("SfxAnnounce", audio.gameObject).AddComponent<AudioSource>());
+        SetField(audio, "m_SfxLibrary", Array.ConvertAll(Enum.GetNames<AudioID>(), n => new AudioClip { name = n }));
         Root("GraphicsManager").AddComponent<GraphicsManager>();
         Root("InitCanvas").AddComponent<InitCanvas>();
         BuildWorldCanvas(Root("WorldCanvas"));
@@ -180,16 +182,21 @@ public static class StartScene
         dm.MapName = Add<TextMeshProUGUI>("EndGameDMMapName", dm);
         dm.Players = Stats("EndGameDMPlayers", dm.gameObject);
 
+        var header = Child("MatchHeader", root, false).AddComponent<MatchHeader>();
+        header.Text = Add<TextMeshProUGUI>("MatchHeaderText", header);
+        header.ImageColor = Add<Image>("MatchHeaderColor", header);
         canvas.FightStats = Stats("FightStats", root, false);
+        // The in-match parts: shown with the map, hidden by the end screens.
+        canvas.EndGameHides = new[] { header.transform, canvas.FightStats.transform };
     }
 
-    /// <summary>A stats table: a rows container and a row prefab of four texts.</summary>
+    /// <summary>A stats table: a rows container and a row prefab of five texts (place, nick, kills, deaths, score).</summary>
     static PlayersStats Stats(string name, GameObject parent, bool active = true)
     {
         var stats = Child(name, parent, active).AddComponent<PlayersStats>();
         stats.content = Child(name + "Rows", stats.gameObject).transform;
         var row = new GameObject(name + "Row", typeof(RectTransform));
-        for (int i = 0; i < 4; i++) Add<TextMeshProUGUI>("Cell" + i, row.transform);
+        for (int i = 0; i < 5; i++) Add<TextMeshProUGUI>("Cell" + i, row.transform);
         stats.rowPrefab = Host.Prefab(row);
         return stats;
     }

@@ -1,5 +1,6 @@
 /// <summary>
-/// Announcer sounds. Each name equals the AudioClip name in AudioManager; None plays nothing.
+/// Announcer sounds. Each name equals the AudioClip name in AudioManager; None plays nothing. Zegar
+/// plays the countdown's UA_3, UA_2 and UA_1 by name.
 /// </summary>
 public enum AudioID
 {
@@ -10,5 +11,8 @@ public enum AudioID
     UA_1_minute_remaining,
     UA_Victory,
     UA_Defeat,
-    UA_Draw
+    UA_Draw,
+    UA_3,
+    UA_2,
+    UA_1
 }

@@ -26,20 +26,20 @@ public class CharacterNetworkObject : MonoBehaviour, INetworkCharacterObject
     public SelectionTelegraph selectionTelegraph { get; set; }
 
     /// <summary>
-    /// Last health sent by the server.
+    /// Last health sent by the server; full (100) until the first.
     /// </summary>
-    public short health { get; set; }
+    public short health { get; set; } = 100;
 
     private WorldCharacterObjectInfoDTO _worldObjectInfo;
     /// <summary>
-    /// Setting it loads the model of its avatarID.
+    /// Setting it keeps a copy (the message's rows are reused) and loads the model of its avatarID.
     /// </summary>
     public WorldCharacterObjectInfoDTO worldObjectInfo
     {
         get { return _worldObjectInfo; }
         set
         {
-            _worldObjectInfo = value;
+            _worldObjectInfo = value.Clone();
             ModelLoader.Load(value.avatarID, OnModelPrefabLoaded);
         }
     }

@@ -36,7 +36,7 @@ namespace GameServer
 
         /// <summary>
         /// [] → [int seconds to the weekly change (Monday 00:00 UTC), [setId, int cost, [colour, ...]], ...];
-        /// a set the player owns all characters of costs 0 (not for sale). [setId] buys it: the cost is
+        /// a set whose characters the player all owns costs 0 (not for sale). [setId] buys it: the cost is
         /// deducted, its characters (ids "setId_*") owned, then Currency and the list are sent.
         /// </summary>
         void ShopSets(Session s, ArrayList a)
@@ -46,7 +46,7 @@ namespace GameServer
             if (buy != null && Cost(acc, buy) > 0 && Cost(acc, buy) <= acc.Tokens)
             {
                 acc.Tokens -= buy.Cost;
-                acc.Owned.AddRange(SetCharacters(buy).Except(acc.Owned).ToList());
+                acc.Owned.AddRange(SetCharacters(buy).Where(c => !Owns(acc, c)).Select(c => c.Id).ToList());
                 Accounts.Save();
                 s.Send("Currency", acc.Cash, acc.Tokens);
             }
@@ -57,9 +57,9 @@ namespace GameServer
             s.Send("ShopSets", list.ToArray());
         }
 
-        IEnumerable<string> SetCharacters(ShopSet set) =>
-            Data.Avatars.SelectMany(v => v.Characters).Select(c => c.Id).Where(id => id.StartsWith(set.Id + "_"));
+        IEnumerable<CharacterData> SetCharacters(ShopSet set) =>
+            Data.Avatars.SelectMany(v => v.Characters).Where(c => c.Id.StartsWith(set.Id + "_"));
 
-        int Cost(Account acc, ShopSet set) => SetCharacters(set).All(acc.Owned.Contains) ? 0 : set.Cost;
+        int Cost(Account acc, ShopSet set) => SetCharacters(set).All(c => Owns(acc, c)) ? 0 : set.Cost;
     }
 }

@@ -8,7 +8,7 @@ using System.Threading;
 namespace GameServer
 {
     /// <summary>One match: its map and mode, the uids the queue sent here and the players who entered.</summary>
-    public class World
+    public partial class World
     {
         public int Id;
         public string Map, Mode;
@@ -17,7 +17,7 @@ namespace GameServer
     }
 
     /// <summary>A player in a world: its world object id (wid), team (TDM 1 red, 2 blue; DM 0) and position.</summary>
-    public class Player
+    public partial class Player
     {
         public Session Session;
         public Account Account;
@@ -47,6 +47,7 @@ namespace GameServer
             WorldServer.Handlers["Ping"] = Ping;
             WorldServer.Handlers["WorldEnter"] = WorldEnter;
             WorldServer.Closed += Leave;
+            AddPlay();
         }
 
         void StartWorld()
@@ -61,10 +62,12 @@ namespace GameServer
             WorldServer.Stop();
         }
 
-        /// <summary>Every TickMs on a timer thread: the queue's matches.</summary>
+        /// <summary>Every TickMs on a timer thread: the queue's matches, the worlds' play.</summary>
         void Tick()
         {
             MatchQueues();
+            Play();
+            ClockTick();
         }
 
         World NewWorld(string mode, IEnumerable<int> uids)
@@ -105,10 +108,12 @@ namespace GameServer
                     Team = w.Mode == "TDM" ? w.Players.Count % 2 + 1 : 0, X = 2 * w.Players.Count,
                 };
                 w.Players.Add(p);
+                ClockEnter(p);
                 Console.WriteLine($"[world] uid {acc.Uid} entered world {w.Id} as wid {p.Wid}");
-                s.Send("woInfo", w.Players.Select(Row).ToArray());
+                s.Send("woInfo", w.Players.OrderBy(o => o != p).Select(Row).ToArray());
                 foreach (Player o in w.Players.Where(o => o != p))
                     o.Session.Send("woInfo", Row(p));
+                Entered(w, p);
             }
         }
 
@@ -125,6 +130,7 @@ namespace GameServer
                 World w = p.World;
                 w.Players.Remove(p);
                 w.Uids.Remove(p.Account.Uid);
+                Left(w, p);
                 Console.WriteLine($"[world] uid {p.Account.Uid} left world {w.Id}");
                 if (w.Uids.Count == 0)
                     worlds.Remove(w);

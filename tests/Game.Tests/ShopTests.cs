@@ -13,8 +13,7 @@ public class ShopTests
         h.Type("type EmailInput shop@example.com");
         h.Type("type PasswordInput pw");
         h.Type("click LoginButton");
-        h.Step(1.5f); if (!h.Active("TokensShopOpener")) UnityEngine.SceneManagement.SceneManager.LoadScene("hideout01"); // DEVTEMP
-        Assert.True(h.StepUntil(() => h.Active("TokensShopOpener"), 30));
+        Assert.True(h.StepUntil(() => h.Active("TokensShopOpener")));
         return h;
     }
 
@@ -77,6 +76,7 @@ public class ShopTests
         Assert.True(h.StepUntil(() => GameData.Currency.tokens == 20 && h.Active("ninja_red")));
         Assert.Contains("ItemPrice: active, text \"0<sprite", h.Type("show ninja_red"));
         Assert.Contains("text \"20\"", h.Type("show TokensText"));
+        Assert.Contains("ninja_red_01", h.Server.Accounts.ByEmail("shop@example.com").Owned);
     }
 
     [Fact]
