@@ -42,6 +42,13 @@ public class NetworkObjectsManager : Singleton<NetworkObjectsManager> {
         NetworkClientManager.Instance.servers[ServerType.World].OnConnected += Connected;
     }
 
+    public override void OnDestroy(){
+        base.OnDestroy();
+        if(NetworkClientManager.Exists){
+            NetworkClientManager.Instance.servers[ServerType.World].OnConnected -= Connected;
+        }
+    }
+
     /// <summary>
     /// After the world connection, the handler listens for the disconnect instead and turns on the
     /// command listeners. The disconnect handler reverses this so the next connection repeats it.

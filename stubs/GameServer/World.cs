@@ -62,7 +62,7 @@ namespace GameServer
             WorldServer.Stop();
         }
 
-        /// <summary>Every TickMs on a timer thread: the queue's matches, the worlds' play.</summary>
+        /// <summary>Every TickMs on a timer thread: the queue's matches, the worlds' play and match clocks.</summary>
         void Tick()
         {
             MatchQueues();
@@ -108,12 +108,12 @@ namespace GameServer
                     Team = w.Mode == "TDM" ? w.Players.Count % 2 + 1 : 0, X = 2 * w.Players.Count,
                 };
                 w.Players.Add(p);
-                ClockEnter(p);
                 Console.WriteLine($"[world] uid {acc.Uid} entered world {w.Id} as wid {p.Wid}");
                 s.Send("woInfo", w.Players.OrderBy(o => o != p).Select(Row).ToArray());
                 foreach (Player o in w.Players.Where(o => o != p))
                     o.Session.Send("woInfo", Row(p));
                 Entered(w, p);
+                ClockEnter(p);
             }
         }
 

@@ -35,6 +35,7 @@ namespace GameServer
 
         bool Running(MatchClock m) => m.Second < CountdownSeconds + MatchSeconds;
 
+        /// <summary>The player's line in its world's match; the first one starts the match.</summary>
         MatchLine Line(Player p)
         {
             if (!clocks.TryGetValue(p.World, out MatchClock m))
@@ -42,8 +43,12 @@ namespace GameServer
             return m.Lines.TryGetValue(p, out MatchLine l) ? l : m.Lines[p] = new MatchLine();
         }
 
-        /// <summary>From WorldEnter: the world's first player starts its match clock.</summary>
-        void ClockEnter(Player p) => Line(p);
+        /// <summary>From WorldEnter: the world's first player starts its match clock; everyone there gets the FightStats.</summary>
+        void ClockEnter(Player p)
+        {
+            Line(p);
+            Send(p.World, "FightStats", Rows(p.World.Objects));
+        }
 
         /// <summary>
         /// From Tick, once a second of each match: Zegar [status, ms left] to its players, status 1 in the countdown,

@@ -28,8 +28,11 @@ public sealed class Harness : IDisposable
             if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && !f.FieldType.ContainsGenericParameters && !f.DeclaringType.ContainsGenericParameters)
                 f.SetValue(null, null);
         GameManager.Inited = false;
-        // ModelLoader caches the session's model prefabs, which Host.Reset destroys.
-        foreach (FieldInfo f in typeof(ModelLoader).GetFields(BindingFlags.Static | BindingFlags.NonPublic)) (f.GetValue(null) as System.Collections.IDictionary)?.Clear();
+        // ModelLoader caches the session's model prefabs, which Host.Reset destroys, FXEffectLibrary its asset holding effect
+        // prefabs; NetworkObjectsManager keeps the world's objects by wid.
+        foreach (FieldInfo f in new[] { typeof(ModelLoader), typeof(NetworkObjectsManager) }.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+            (f.GetValue(null) as System.Collections.IDictionary)?.Clear();
+        typeof(FXEffectLibrary).GetField("_fxEffectLib", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         // A WIN<T> window keeps the master connection of the first run in a static.
         foreach (Type t in typeof(GameManager).Assembly.GetTypes().Where(t => t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(WIN<>)))
             t.BaseType.GetField("mServer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
