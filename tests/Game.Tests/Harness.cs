@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -17,13 +18,15 @@ public sealed class Harness : IDisposable
 {
     public server::GameServer.Server Server;
     public readonly StartSettings Settings = new StartSettings();
-    public readonly StringWriter Output = new StringWriter();
+    public readonly Log Output = new Log();
     readonly TextWriter _stdout = Console.Out;
 
     public Harness(bool withServer = true, string prefsFile = null, string statePath = null)
     {
+        Log.Current.Value = Output;
         Console.SetOut(TextWriter.Synchronized(Output));
         Host.Reset();
+        Input.SetMouse(Vector3.zero, false);   // a test may end with the mouse held
         foreach (FieldInfo f in typeof(GameManager).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
             if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && !f.FieldType.ContainsGenericParameters && !f.DeclaringType.ContainsGenericParameters)
                 f.SetValue(null, null);
@@ -80,5 +83,25 @@ public sealed class Harness : IDisposable
         Server.Stop();
         Host.Reset();
         Console.SetOut(_stdout);
+    }
+
+    /// <summary>
+    /// What is printed, read by the test while server and network threads write. A thread writes to the Output of the
+    /// harness that started it (threads inherit Current), so an ended test's threads, still closing, miss the next one's.
+    /// </summary>
+    public sealed class Log : TextWriter
+    {
+        internal static readonly AsyncLocal<Log> Current = new AsyncLocal<Log>();
+        readonly StringBuilder text = new StringBuilder();
+        public override Encoding Encoding => Encoding.Unicode;
+        void Add(string s)
+        {
+            StringBuilder t = (Current.Value ?? this).text;
+            lock (t) t.Append(s);
+        }
+        public override void Write(char value) => Add(value.ToString());
+        public override void Write(string value) => Add(value);
+        public override void Write(char[] buffer, int index, int count) => Add(new string(buffer, index, count));
+        public override string ToString() { lock (text) return text.ToString(); }
     }
 }

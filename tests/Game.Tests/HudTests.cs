@@ -37,7 +37,13 @@ public class HudTests
 
     static string Played() => Harness.Find("SfxAnnounce").GetComponent<AudioSource>().lastPlayedClip?.name;
 
-    static server::GameServer.MatchRecord Record(Harness h) => Assert.Single(h.Server.Accounts.ByEmail("p@x.org").Matches);
+    /// <summary>The player's match record, once the server's clock thread has added it (just after it sends the end).</summary>
+    static server::GameServer.MatchRecord Record(Harness h)
+    {
+        var matches = h.Server.Accounts.ByEmail("p@x.org").Matches;
+        Assert.True(h.StepUntil(() => { lock (matches) return matches.Count > 0; }));
+        return Assert.Single(matches);
+    }
 
     [Fact]
     public void TheClockCountsDownWithTheGetReadyAnd321AnnouncementsThenTheFightBegins()

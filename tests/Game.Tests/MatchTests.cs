@@ -142,6 +142,8 @@ public class MatchTests
         Assert.True(h.StepUntil(() => bot.GetComponent<CharacterStateManager>().characterState == CharacterState.Dead));
         Assert.Equal((0, 3000), (bot.health, Animation(bot)));
         Assert.Contains("[world] wid 1 killed wid 2", h.Output.ToString());
+        // Released, so that no new hit comes in the frame of the respawn.
+        h.Type("mouse 960 560 up");
         Assert.True(h.StepUntil(() => bot.health == 100));
         Assert.Equal(1, Animation(bot));
         Assert.True(h.StepUntil(() => bot.GetComponent<CharacterStateManager>().characterState == CharacterState.Normal));
