@@ -51,7 +51,6 @@ namespace UnityEngine
         public void SetTrigger(int id) => m_triggers.Add(id);
         public void ResetTrigger(int id) => m_triggers.Remove(id);
         /// <summary>Stand-in only: whether the trigger is set and not reset.</summary>
-        public bool IsTriggerSet(int id) => m_triggers.Contains(id);
         public void SetLookAtPosition(Vector3 lookAtPosition) => this.lookAtPosition = lookAtPosition;
         public void SetLookAtWeight(float weight) => lookAtWeight = weight;
     }

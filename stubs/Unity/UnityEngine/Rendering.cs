@@ -13,8 +13,6 @@ namespace UnityEngine
         public static int PropertyToID(string name) => Animator.StringToHash(name);
         public static void SetGlobalFloat(string name, float value) => s_globals[PropertyToID(name)] = value;
         public static void SetGlobalVector(string name, Vector4 value) => s_globals[PropertyToID(name)] = value;
-        public static float GetGlobalFloat(string name) => s_globals.TryGetValue(PropertyToID(name), out object v) && v is float f ? f : 0f;
-        public static Vector4 GetGlobalVector(string name) => s_globals.TryGetValue(PropertyToID(name), out object v) && v is Vector4 f ? f : default;
     }
 
     /// <summary>Properties by id; HasProperty is true for the ones set so far (the host seeds them).</summary>
