@@ -41,13 +41,7 @@ public static partial class HideoutScene
         Views.Clear();
         ShopWindows.Clear();
         var roots = new List<GameObject>();
-        GameObject Root(string name)
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.SetActive(false);
-            roots.Add(go);
-            return go;
-        }
+        GameObject Root(string name) => StartScene.NewRoot(name, roots);
 
         GameObject camera = Root("MainCamera");
         camera.AddComponent<Camera>();

@@ -54,18 +54,20 @@ public class StartSettings
 /// </summary>
 public static class StartScene
 {
+    /// <summary>A scene root, kept inactive while built so Awake runs once everything is in place, as on a scene load.</summary>
+    internal static GameObject NewRoot(string name, List<GameObject> roots)
+    {
+        var go = new GameObject(name, typeof(RectTransform));
+        go.SetActive(false);
+        roots.Add(go);
+        return go;
+    }
+
     public static void Build(StartSettings settings)
     {
         PlayerPrefs.FilePath = settings.PrefsFile;
         var roots = new List<GameObject>();
-        // Roots stay inactive while built, so Awake runs once everything is in place, as on a scene load.
-        GameObject Root(string name)
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.SetActive(false);
-            roots.Add(go);
-            return go;
-        }
+        GameObject Root(string name) => NewRoot(name, roots);
 
         Root("Dispatcher").AddComponent<Dispatcher>();
         Root("ServerConfig").AddComponent<ServerConfig>();
