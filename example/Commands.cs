@@ -32,6 +32,9 @@ public static class Commands
             case "type" when go != null && go.GetComponent<TMP_Dropdown>() is TMP_Dropdown d && w.Length > 2 && d.options.FindIndex(o => o.text == w[2]) is int i and >= 0:
                 d.value = i;
                 return true;
+            case "type" when go != null && go.GetComponent<TMP_Dropdown>() != null:
+                output.WriteLine("the dropdown " + w[1] + " has no option " + (w.Length > 2 ? w[2] : "\"\""));
+                return true;
             case "click" when go != null:
                 var handlers = go.GetComponentsInChildren<IPointerClickHandler>().Where(h => ((Component)h).gameObject == go).ToArray();
                 foreach (IPointerClickHandler h in handlers) h.OnPointerClick(new PointerEventData(EventSystem.current));
@@ -69,6 +72,7 @@ public static class Commands
         if (go.GetComponent<TMP_Text>() is TMP_Text text) line += ", text \"" + Escape(text.text) + "\"" + (text.color.Equals(Color.white) ? "" : ", colour " + (Color32)text.color);
         if (go.GetComponent<TMP_InputField>() is TMP_InputField input) line += ", input \"" + Escape(input.text) + "\"";
         if (go.GetComponent<Image>() is Image image && image.sprite != null) line += ", sprite " + image.sprite.name;
+        if (go.GetComponent<Slider>() is Slider slider) line += ", value " + slider.value.ToString(CultureInfo.InvariantCulture);
         if (go.GetComponent<ScrollRect>() is ScrollRect scroll) line += ", scroll position " + scroll.verticalNormalizedPosition.ToString(CultureInfo.InvariantCulture);
         if (go.GetComponent<AutoMotionAnimation>() is AutoMotionAnimation motion)
             line += ", position " + go.transform.position + ", speed " + (System.MathF.Round(motion.targetSpeed, 2) + 0f).ToString(CultureInfo.InvariantCulture);

@@ -155,7 +155,9 @@ public static class StartScene
 
         var loadingPopup = Child("LoadingPopup", root, false).AddComponent<LoadingPopup>();
         loadingPopup.assetNameText = Add<TextMeshProUGUI>("LoadingAssetName", loadingPopup);
-        loadingPopup.progressText = Add<TextMeshProUGUI>("LoadingProgress", loadingPopup);
+        var indicator = loadingPopup.loadingIndicator = Add<LoadingIndicator>("LoadingIndicator", loadingPopup);
+        SetField(indicator, "m_slider", Add<Slider>("LoadingSlider", indicator));
+        SetField(indicator, "m_textMesh", Add<TextMeshProUGUI>("LoadingText", indicator));
 
         var loadingScreen = Child("LoadingScreen", root, false).AddComponent<LoadingScreen>();
         loadingScreen.mapNameText = Add<TextMeshProUGUI>("LoadingMapName", loadingScreen);

@@ -1,6 +1,6 @@
 public enum Currency
 {
     Cash,
-    Gold,
+    Gold = Cash,
     Token
 }

@@ -31,6 +31,7 @@ public class InGameBar : MonoBehaviour
     void Awake()
     {
         NetworkObjectsManager.OnCharatcerAdded += AddCharacter;
+        ComEventSystem.OnRemoveObject += comRemoveObject => Remove(comRemoveObject.wid);
     }
 
     public void AddCharacter(INetworkCharacterObject characterObject)
@@ -66,7 +67,7 @@ public class InGameBar : MonoBehaviour
     }
 
     /// <summary>
-    /// AddCharacter stays subscribed to the static event after this object is destroyed.
+    /// AddCharacter and the removal stay subscribed to the static events after this object is destroyed.
     /// </summary>
     void OnDestroy()
     {

@@ -2,19 +2,16 @@ using TMPro;
 using Talteno.UI;
 
 /// <summary>
-/// Shows which bundle is loading and how far the loading is.
+/// Shows which bundle is loading; its LoadingIndicator shows how far the loading is.
 /// </summary>
 public class LoadingPopup : UIOpenableElement
 {
     public TextMeshProUGUI assetNameText;
-    public TextMeshProUGUI progressText;
+    public LoadingIndicator loadingIndicator;
 
-    /// <summary>
-    /// Bundle 3 of 12 shows "3/12 (25%)".
-    /// </summary>
     public void UpdateData(LoadingAssetData data)
     {
         assetNameText.text = data.asstName;
-        progressText.text = data.bytesLoaded + "/" + data.allBytes + " (" + (int)(data.percent * 100) + "%)";
+        loadingIndicator.UpdateData(data.asstName, data.percent, data.bytesLoaded, data.allBytes);
     }
 }

@@ -48,6 +48,21 @@ public sealed class Harness : IDisposable
         StartScene.Build(Settings);
     }
 
+    /// <summary>
+    /// Adds the account to the server stand-in, logs it in through the login window and, unless told not to, waits for
+    /// the hideout's LobbyCanvas.
+    /// </summary>
+    public server::GameServer.Account LogIn(server::GameServer.Account account, string password = "pw", bool hideout = true)
+    {
+        Server.Accounts.Add(account, password);
+        Assert.True(StepUntil(() => Active("LoginWindow")));
+        Type("type EmailInput " + account.Email);
+        Type("type PasswordInput " + password);
+        Type("click LoginButton");
+        if (hideout) Assert.True(StepUntil(() => Active("LobbyCanvas"), 30));
+        return account;
+    }
+
     /// <summary>Steps frames of 1/30 s in real time until the condition holds; false after the timeout.</summary>
     public bool StepUntil(Func<bool> condition, float seconds = 10)
     {

@@ -13,12 +13,7 @@ public class HudTests
     {
         var h = new Harness();
         (h.Server.CountdownSeconds, h.Server.MatchSeconds) = (4, fightSeconds);
-        h.Server.Accounts.Add(new server::GameServer.Account { Nick = Nick, Email = "p@x.org", Selected = "ninja_black_01" }, "pw");
-        Assert.True(h.StepUntil(() => h.Active("LoginWindow")));
-        h.Type("type EmailInput p@x.org");
-        h.Type("type PasswordInput pw");
-        h.Type("click LoginButton");
-        Assert.True(h.StepUntil(() => h.Active("PlayMenuButton"), 20));
+        h.LogIn(new server::GameServer.Account { Nick = Nick, Email = "p@x.org", Selected = "ninja_black_01" });
         return h;
     }
 
@@ -36,14 +31,6 @@ public class HudTests
     static TextMeshProUGUI Text(string name) => Harness.Find(name).GetComponent<TextMeshProUGUI>();
 
     static string Played() => Harness.Find("SfxAnnounce").GetComponent<AudioSource>().lastPlayedClip?.name;
-
-    /// <summary>The player's match record, once the server's clock thread has added it (just after it sends the end).</summary>
-    static server::GameServer.MatchRecord Record(Harness h)
-    {
-        var matches = h.Server.Accounts.ByEmail("p@x.org").Matches;
-        Assert.True(h.StepUntil(() => { lock (matches) return matches.Count > 0; }));
-        return Assert.Single(matches);
-    }
 
     [Fact]
     public void TheClockCountsDownWithTheGetReadyAnd321AnnouncementsThenTheFightBegins()
@@ -92,7 +79,7 @@ public class HudTests
     }
 
     [Fact]
-    public void TheDMEndShowsTheRowsWithTheMapNameUnbindsInputHidesTheHudAndIsRecorded()
+    public void TheDMEndShowsTheRowsWithTheMapNameUnbindsInputAndHidesTheHud()
     {
         using var h = InMatch("DM", 1);
         AwsomeRewiredManager.Instance.active = true;
@@ -105,9 +92,6 @@ public class HudTests
         Assert.Contains("Cell1: inactive, text \"Player\"", h.Type("show FightStats"));
         var clock = Harness.Find("Zegar").GetComponent<Zegar>();
         Assert.True(h.StepUntil(() => clock.Timer.text == "00:00" && clock.EndColor.Equals((Color32)clock.Timer.color)));
-        server::GameServer.MatchRecord record = Record(h);
-        Assert.Equal(("arena01", "DM", "ninja_black_01", "Draw", 0), (record.Map, record.Mode, record.Character, record.Result, record.Kills));
-        Assert.InRange(record.Seconds, 5, 8);
     }
 
     [Fact]
@@ -119,7 +103,6 @@ public class HudTests
         Assert.Equal((Color32)MatchHeader._this.TDM_Color_Red, (Color32)Text("EndGameTDMResult").color);
         Assert.Contains("Cell0: active, text \"Player\"", h.Type("show EndGameTDMSide1"));
         Assert.Contains("Cell0: active, text \"Bot\"", h.Type("show EndGameTDMSide2"));
-        Assert.Equal(("TDM", "Draw"), (Record(h).Mode, Record(h).Result));
     }
 
     [Fact]

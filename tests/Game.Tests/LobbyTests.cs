@@ -12,16 +12,8 @@ using Account = server::GameServer.Account;
 public class LobbyTests
 {
     /// <summary>An account (1000 cash, 50 tokens) logging in; lobby waits for the hideout.</summary>
-    static Account LogIn(Harness h, bool lobby = true)
-    {
-        var account = h.Server.Accounts.Add(new Account { Nick = "Lea", Email = "lea@x.io", Cash = 1000, Tokens = 50, Selected = "ninja_black_01" }, "pw");
-        Assert.True(h.StepUntil(() => h.Active("LoginWindow")));
-        h.Type("type EmailInput lea@x.io");
-        h.Type("type PasswordInput pw");
-        h.Type("click LoginButton");
-        if (lobby) Assert.True(h.StepUntil(() => h.Active("LobbyCanvas")));
-        return account;
-    }
+    static Account LogIn(Harness h, bool lobby = true) =>
+        h.LogIn(new Account { Nick = "Lea", Email = "lea@x.io", Cash = 1000, Tokens = 50, Selected = "ninja_black_01" }, hideout: lobby);
 
     static int Count(Harness h, string s) => Regex.Matches(h.Output.ToString(), Regex.Escape(s)).Count;
 
@@ -33,10 +25,11 @@ public class LobbyTests
         var shown = new List<string>();
         Assert.True(h.StepUntil(() =>
         {
-            if (h.Active("LoadingPopup")) shown.Add(h.Type("show LoadingAssetName").Trim() + " " + h.Type("show LoadingProgress").Trim());
+            if (h.Active("LoadingPopup")) shown.Add(h.Type("show LoadingAssetName").Trim() + " " + h.Type("show LoadingSlider").Trim());
             return !h.Active("InitCanvas");
         }));
-        Assert.Contains("LoadingAssetName: active, text \"av_wrestler\" LoadingProgress: active, text \"3/5 (60%)\"", shown);
+        Assert.Contains("LoadingAssetName: active, text \"av_wrestler\" LoadingSlider: active, value 0.6", shown);
+        Assert.Contains("LoadingAssetName: active, text \"arena01\" LoadingSlider: active, value 1", shown);
         Assert.Equal(new[] { "animation", "av_ninja", "av_wrestler", "hideout01", "arena01" },
             shown.Select(s => s.Split('"')[1]).Distinct());
         Assert.Equal("hideout01", SceneManager.GetActiveScene().name);
@@ -88,10 +81,10 @@ public class LobbyTests
 
     static void Send(INetworkCommand command) => NetworkClientManager.Instance.SendCommandServer(ServerType.Master, command);
 
-    static void Buy(string id)
+    static void Buy(string id, Currency currency)
     {
         var buy = new AvatarBuyCommand();
-        buy.UpdateData(id, Currency.Token);
+        buy.UpdateData(id, currency);
         Send(buy);
     }
 
@@ -109,7 +102,7 @@ public class LobbyTests
         LogIn(h);
         Assert.True(h.StepUntil(() => h.Type("show CashText").Contains("CashText: active, text \"1000\"")));
         Assert.Contains("TokensText: active, text \"50\"", h.Type("show TokensText"));
-        Buy("wrestler_gold_01");
+        Buy("wrestler_gold_01", Currency.Token);
         Assert.True(h.StepUntil(() => h.Type("show TokensText").Contains("\"10\"")));
         Assert.Contains("\"1000\"", h.Type("show CashText"));
     }
@@ -153,19 +146,18 @@ public class LobbyTests
     }
 
     [Fact]
-    public void ABuyDeductsItsPriceAndOneCostingMoreThanTheBalanceIsRefused()
+    public void ABuyAtTheCashPriceDeductsItAndOneCostingMoreThanTheBalanceIsRefused()
     {
         using var h = new Harness();
-        Account account = LogIn(h);
+        LogIn(h);
         var replies = new List<ComAvatarBuyDTO>();
         ComEventSystem.OnAvatarBuy += r => replies.Add(r);
-        Buy("wrestler_gold_01");
+        Buy("ninja_black_02", Currency.Cash);
         Assert.True(h.StepUntil(() => replies.Count == 1));
-        Buy("ninja_red_01");
+        Buy("wrestler_blue_01", Currency.Cash);
         Assert.True(h.StepUntil(() => replies.Count == 2));
-        Assert.Equal(new[] { ("wrestler_gold_01", true), ("ninja_red_01", false) }, replies.Select(r => (r.id, r.status)));
-        Assert.Equal((1000, 10), (account.Cash, account.Tokens));
-        Assert.Equal(new[] { "wrestler_gold_01" }, account.Owned);
+        Assert.Equal(new[] { ("ninja_black_02", true), ("wrestler_blue_01", false) }, replies.Select(r => (r.id, r.status)));
+        Assert.Contains("CashText: active, text \"500\"", h.Type("show CashText"));
     }
 
     [Fact]

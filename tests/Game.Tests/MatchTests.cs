@@ -17,13 +17,8 @@ public class MatchTests
     static Harness InMatch(string mode, out TcpClient peer, bool withPeer = false)
     {
         var h = new Harness();
-        h.Server.Accounts.Add(new Account { Nick = "Ann", Email = "ann@x.org", Selected = "ninja_black_01" }, "pw");
         var bob = h.Server.Accounts.Add(new Account { Nick = "Bob", Email = "bob@x.org", Selected = "ninja_black_01" }, "pw");
-        Assert.True(h.StepUntil(() => h.Active("LoginWindow")));
-        h.Type("type EmailInput ann@x.org");
-        h.Type("type PasswordInput pw");
-        h.Type("click LoginButton");
-        Assert.True(h.StepUntil(() => h.Active("PlayMenuButton"), 20));
+        h.LogIn(new Account { Nick = "Ann", Email = "ann@x.org", Selected = "ninja_black_01" });
         h.Type("click PlayMenuButton");
         Assert.True(h.StepUntil(() => h.Active(mode + "Button")));
         h.Type("click " + mode + "Button");
@@ -155,9 +150,11 @@ public class MatchTests
         using var h = InMatch("DM", out TcpClient peer, withPeer: true);
         Assert.Contains("Crate(Clone): active, wid 3, position (4.00, 0.00, 4.00), yaw 45", h.Type("show Crate(Clone)"));
         int bob = Character("Bob").worldObjectInfo.worldID;
+        Assert.Contains("Bob|" + bob + "|", h.Type("show InGameBar"));
         peer.Dispose();
         Assert.True(h.StepUntil(() => !Character("Bob")));
         Assert.Null(NetworkObjectsManager.Instance.GetNetworkObject(bob));
+        Assert.DoesNotContain("Bob|" + bob + "|", h.Type("show InGameBar"));
         Assert.Contains("[world] -> RemoveWO", h.Output.ToString());
     }
 

@@ -41,12 +41,7 @@ public class MiscTests
     static Harness Lobby()
     {
         var h = new Harness();
-        h.Server.Accounts.Add(new Account { Nick = "Mira", Email = "mira@x.io", Selected = "ninja_black_01" }, "pw");
-        Assert.True(h.StepUntil(() => h.Active("LoginWindow")));
-        h.Type("type EmailInput mira@x.io");
-        h.Type("type PasswordInput pw");
-        h.Type("click LoginButton");
-        Assert.True(h.StepUntil(() => h.Active("PlayerSearchInput"), 30));
+        h.LogIn(new Account { Nick = "Mira", Email = "mira@x.io", Selected = "ninja_black_01" });
         Steps(1);
         return h;
     }

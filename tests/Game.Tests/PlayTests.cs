@@ -7,12 +7,7 @@ public class PlayTests
     static Harness InLobby()
     {
         var h = new Harness();
-        h.Server.Accounts.Add(new server::GameServer.Account { Nick = "Player", Email = "p@x.org", Selected = "ninja_black_01" }, "pw");
-        Assert.True(h.StepUntil(() => h.Active("LoginWindow")));
-        h.Type("type EmailInput p@x.org");
-        h.Type("type PasswordInput pw");
-        h.Type("click LoginButton");
-        Assert.True(h.StepUntil(() => h.Active("PlayMenuButton"), 20));
+        h.LogIn(new server::GameServer.Account { Nick = "Player", Email = "p@x.org", Selected = "ninja_black_01" });
         return h;
     }
 

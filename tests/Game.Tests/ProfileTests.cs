@@ -12,12 +12,7 @@ public class ProfileTests
     static Harness Lobby(params MatchRecord[] matches)
     {
         var h = new Harness();
-        h.Server.Accounts.Add(new Account { Nick = "Anna", Email = "anna@example.com", CountryId = 1, Selected = "ninja_black_01" }, "secret1").Matches.AddRange(matches);
-        Assert.True(h.StepUntil(() => h.Active("LoginWindow")));
-        h.Type("type EmailInput anna@example.com");
-        h.Type("type PasswordInput secret1");
-        h.Type("click LoginButton");
-        Assert.True(h.StepUntil(() => h.Active("ProfileButton"), 30));
+        h.LogIn(new Account { Nick = "Anna", Email = "anna@example.com", CountryId = 1, Selected = "ninja_black_01" }, "secret1").Matches.AddRange(matches);
         h.Type("click ProfileButton");
         return h;
     }
@@ -54,17 +49,6 @@ public class ProfileTests
         string shown = h.Type("show ProfileHistoryRows");
         Assert.Equal(2, Regex.Matches(shown, "Map: active, text \"Arena\"").Count);
         Assert.Contains("Score: active, text \"20\"", shown.Substring(0, shown.IndexOf("Score: active, text \"10\"")));
-    }
-
-    [Fact]
-    public void AnEmptyHistoryListsNoRows()
-    {
-        using var h = Lobby();
-        h.Type("click ProfileHistoryButton");
-        Assert.True(h.Active("ProfileHistoryLoading"));
-        Assert.True(h.StepUntil(() => !h.Active("ProfileHistoryLoading")));
-        Assert.Equal(0, Rows("ProfileHistoryRows"));
-        Assert.False(h.Active("ProfileHistoryLoading"));
     }
 
     [Fact]

@@ -8,12 +8,7 @@ public class ShopTests
     static Harness InLobby()
     {
         var h = new Harness();
-        h.Server.Accounts.Add(new server::GameServer.Account { Nick = "Shopper", Email = "shop@example.com", Tokens = 50, Selected = "ninja_black_01" }, "pw");
-        Assert.True(h.StepUntil(() => h.Active("LoginWindow")));
-        h.Type("type EmailInput shop@example.com");
-        h.Type("type PasswordInput pw");
-        h.Type("click LoginButton");
-        Assert.True(h.StepUntil(() => h.Active("TokensShopOpener")));
+        h.LogIn(new server::GameServer.Account { Nick = "Shopper", Email = "shop@example.com", Tokens = 50, Selected = "ninja_black_01" });
         return h;
     }
 

@@ -1,5 +1,5 @@
-// Stand-in for AssetBundles.AssetBundleManager (Unity's AssetBundle Manager, customised copy), for running without Unity.
-// HTTP layout (see /work/notes/assetbundles.md): GET <url>/manifest is text, one bundle name per line;
+// Stand-in for AssetBundles.AssetBundleManager (Unity's AssetBundle Manager), for running without Unity.
+// HTTP layout: GET <url>/manifest is text, one bundle name per line;
 // GET or HEAD <url>/<bundleName> is the bundle's bytes, whose content is not read.
 using System;
 using System.Collections;

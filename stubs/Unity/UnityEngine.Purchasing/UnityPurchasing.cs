@@ -97,7 +97,7 @@ namespace UnityEngine.Purchasing
     /// </summary>
     public static class UnityPurchasing
     {
-        static bool s_PayNext;
+        internal static bool s_PayNext;
 
         public static void PayNextPurchaseForTest() { s_PayNext = true; }
 

@@ -47,7 +47,6 @@ namespace UnityEngine
         public void SetInteger(int id, int value) => m_ints[id] = value;
         public int GetInteger(int id) => m_ints.TryGetValue(id, out int v) ? v : 0;
         public void SetBool(int id, bool value) => m_bools[id] = value;
-        public bool GetBool(int id) => m_bools.TryGetValue(id, out bool v) && v;
         public void SetTrigger(int id) => m_triggers.Add(id);
         public void ResetTrigger(int id) => m_triggers.Remove(id);
         /// <summary>Stand-in only: whether the trigger is set and not reset.</summary>

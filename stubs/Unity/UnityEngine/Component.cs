@@ -61,11 +61,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.m_done = true;
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in Host.s_coroutines)

@@ -53,7 +53,6 @@ namespace UnityEngine
         static readonly object s_lock = new object();
 
         public static void Log(object message) => Write(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Write("WARNING: " + (message?.ToString() ?? "Null"));
         public static void LogError(object message) => Write("ERROR: " + (message?.ToString() ?? "Null"));
         public static void LogException(Exception exception) => Write("ERROR: " + exception);
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }

@@ -94,7 +94,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>For tests: destroys everything and clears registrations, scenes, time and the PlayerPrefs cache.</summary>
+        /// <summary>For tests: destroys everything and clears registrations, scenes, time, the PlayerPrefs cache and a paid next purchase.</summary>
         public static void Reset()
         {
             foreach (GameObject go in s_objects.ToArray())
@@ -117,6 +117,7 @@ namespace UnityEngine
             Application.targetFrameRate = -1;
             PlayerPrefs.ResetCache();
             Shader.s_globals.Clear();
+            Purchasing.UnityPurchasing.s_PayNext = false;
         }
 
         static bool Runs(MonoBehaviour mb) => !mb.m_destroyed && mb.m_awoken && mb.m_enabled && mb.m_gameObject.activeInHierarchy;
@@ -200,7 +201,7 @@ namespace UnityEngine
                 go.transform.m_parent?.m_children.Remove(go.transform);
             }
             else if (obj is Transform)
-                Debug.LogError("Can't destroy Transform component of '" + obj.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
+                Debug.LogError("Destroy: the Transform of " + obj.name + " goes only with its GameObject");
             else if (obj is Component c)
             {
                 if (c is MonoBehaviour mb)

@@ -119,7 +119,6 @@ namespace UnityEngine
     public class Projector : Behaviour
     {
         public Material material { get; set; }
-        public float orthographicSize { get; set; } = 10f;
         public float aspectRatio { get; set; } = 1f;
     }
 
