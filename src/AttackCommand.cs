@@ -7,8 +7,8 @@ public class AttackCommand : INetworkCommand
     private ArrayList _attackList = new ArrayList();
 
     /// <summary>
-    /// Clears and refills one reused list in a fixed order: index, x, y. Earlier results of
-    /// ToArrayList change with it.
+    /// Clears and refills one reused list in a fixed order: index, x, y, then the wids to attack.
+    /// Earlier results of ToArrayList change with it.
     /// </summary>
     public void UpdateData(short inputIndex, Vector2 inputAxis, params short[] widsToAttack)
     {
@@ -17,6 +17,10 @@ public class AttackCommand : INetworkCommand
         _attackList.Add(inputIndex);
         _attackList.Add(inputAxis.x);
         _attackList.Add(inputAxis.y);
+        foreach (short wid in widsToAttack)
+        {
+            _attackList.Add(wid);
+        }
     }
 
     public NetworkCommandType commandType => NetworkCommandType.Attack;

@@ -24,7 +24,7 @@ public class ComFightersDTO : IComDTO
         s.Clear();
         foreach (ArrayList arrayList in avatarsInfos)
         {
-            s.AppendLine(arrayList.ToString());
+            s.AppendLine(arrayList?.ToString());
         }
         return s.ToString();
     }

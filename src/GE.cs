@@ -159,7 +159,7 @@ public class GE {
                     mainData = new byte[1];
                     mainData[0] = typeData[0];
                 
-					typeData = BitConverter.GetBytes((short)((byte) ob));
+					typeData = BitConverter.GetBytes(Convert.ToInt16(ob));
 					
                     sizeData = new byte[1];
                     sizeData[0] = typeData[0];
@@ -397,7 +397,7 @@ public class GE {
 						if (BitConverter.IsLittleEndian) {
 							_dumy = ReverseBytes(_dumy);
 						}
-						short slen = BitConverter.ToInt16(_dumy,0);
+						int slen = BitConverter.ToUInt16(_dumy,0);
                         _dumy = new byte[slen];
                         System.Array.Copy(bytes, offset,  _dumy, 0,  slen);
                         offset += slen;
@@ -412,7 +412,7 @@ public class GE {
 						if (BitConverter.IsLittleEndian) {
 							_dumy2 = ReverseBytes(_dumy2);
 						}
-						short slen = BitConverter.ToInt16(_dumy2,0);
+						int slen = BitConverter.ToUInt16(_dumy2,0);
 						byte[] _dumy3 = new byte[slen];
 						System.Array.Copy(bytes, offset,  _dumy3, 0,  slen);
                         offset += slen;
@@ -429,12 +429,13 @@ public class GE {
 						if (BitConverter.IsLittleEndian) {
 							_dumy = ReverseBytes(_dumy2);
 						}
-						short slen = BitConverter.ToInt16(_dumy2,0);
+						int slen = BitConverter.ToUInt16(_dumy2,0);
 						byte[] _dumyo = new byte[slen];
 						System.Array.Copy(bytes, offset,  _dumyo, 0,  slen);
                         offset += slen;
                         MemoryStream ms = new MemoryStream(_dumyo);
                         BinaryFormatter bf = new BinaryFormatter();
+                        bf.Binder = new HashtableBinder();
                         Hashtable value = (Hashtable)bf.Deserialize(ms);
 						DATA.Add(value);
 					}
@@ -469,5 +470,18 @@ public class GE {
             dstream.CopyTo(output);
         }
         return output.ToArray();
+    }
+
+    /// <summary>
+    /// Lets a received Hashtable hold only primitive values and strings; any other type in the stream is refused.
+    /// </summary>
+    private class HashtableBinder : System.Runtime.Serialization.SerializationBinder {
+        public override Type BindToType(string assemblyName, string typeName) {
+            Type type = typeName == typeof(Hashtable).FullName ? typeof(Hashtable) : Type.GetType(typeName);
+            if (type != null && (type == typeof(Hashtable) || type.IsPrimitive || type == typeof(string))) {
+                return type;
+            }
+            throw new System.Runtime.Serialization.SerializationException("Type not allowed in a Hashtable: " + typeName);
+        }
     }
 }

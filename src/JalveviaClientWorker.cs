@@ -50,7 +50,7 @@ public class JalveviaClientWorker {
                         this.Log("com "+ cmdname +" is null :(");
                     }
                 } catch (Exception ex) {
-                    ex.Data.Clear();
+                    this.Log(ex.ToString());
                 }
 
 

@@ -48,7 +48,7 @@ public class LoginCommand : INetworkCommand
         this.loginData = loginData;
     }
 
-    private CredentialsDTO _loginData;
+    private CredentialsDTO _loginData = new CredentialsDTO();
 
     public NetworkCommandType commandType => NetworkCommandType.Login;
 

@@ -18,6 +18,7 @@ public class NetworkClientManager : Singleton<NetworkClientManager>
 
 	private Dictionary<ServerType, ClientProxy> _servers;
 	private Dictionary<ServerType, int> _pings;
+	private Dictionary<ServerType, Action<ServerType>> _connectedCallbacks = new Dictionary<ServerType, Action<ServerType>>();
 	/// <summary>
 	/// Built on first read: one proxy per ServerType, each forwarding its events here, and every
 	/// ping set to 0.
@@ -89,12 +90,13 @@ public class NetworkClientManager : Singleton<NetworkClientManager>
 	{
 		OnServerConnecting?.Invoke(serverType);
 		Logger.Log("Connecting to ", serverType, serverSettings, "OnConnectedCallback is null: ", OnConnectedCallback == null);
-		// Master callbacks are replaced rather than added. Clearing also drops the forwarding to
-		// OnServerConnected. Other server types keep every callback passed across calls.
-		if (serverType == ServerType.Master)
+		// The callback of the previous call for this server type is replaced rather than added; the
+		// forwarding to OnServerConnected and other subscribers stay.
+		if (_connectedCallbacks.TryGetValue(serverType, out Action<ServerType> previous))
 		{
-			servers[serverType].OnConnected = null;
+			servers[serverType].OnConnected -= previous;
 		}
+		_connectedCallbacks[serverType] = OnConnectedCallback;
 		servers[serverType].OnConnected += OnConnectedCallback;
 		servers[serverType].Connect(serverSettings.Host, serverSettings.Port);
 	}

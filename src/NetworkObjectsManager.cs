@@ -229,9 +229,8 @@ public class NetworkObjectsManager : Singleton<NetworkObjectsManager> {
         for(int i = 0; i < comWorldInfo.worldObjects.Count; ++i){
             var worldObject = comWorldInfo.worldObjects[i];
             if(existingNetworkObjects.ContainsKey(worldObject.worldID)){
-                // The first already-known object ends processing of the whole list, so later
-                // objects in the same message are not added.
-                return;
+                // An already-known object is skipped; later objects in the same message are still added.
+                continue;
             }
             // The object whose user id matches the logged-in user becomes the local player; all
             // others are created as NPCs.
@@ -244,10 +243,11 @@ public class NetworkObjectsManager : Singleton<NetworkObjectsManager> {
                 Logger.Log("========== ME >>>>>> uid:" + worldObject.userID + ", wid:" + worldObject.worldID + ", team:" + worldObject.teamID);
             }
 
-            // Until the local player's own object has arrived, the object is instantiated but not
-            // registered, so it is asked for again later.
+            // Until the local player's own object has arrived, the object is not registered: it is
+            // destroyed again and asked for later.
             if(GameData.playerGameInfo.playerWoInfo == null){
-                return;
+                networkObject?.Destroy();
+                continue;
             }
             if(networkObject != null){
                 networkObject.worldObjectInfo = worldObject;

@@ -90,6 +90,7 @@ public class uThoreClient
 			// A failed connect leaves isConnected false, so ConnectionError is also raised below
 			// after Error.
 			e.Data.Clear();
+			isConnected = false;
 
             Error(this, EventArgs.Empty);
 		}
@@ -145,6 +146,8 @@ public class uThoreClient
 
 			isConnected = tcpClient.Connected;
 		}
+		// Ends the ping thread and the workers; the next connect starts new ones.
+		_isActive = false;
 
         if (!UnityToolbag.Dispatcher.exists)
             return;
@@ -180,8 +183,12 @@ public class uThoreClient
 
 			var bytes = ge.BB;
 
-			stream.Write(bytes, 0, bytes.Length);
-			stream.Flush();
+			// The ping thread and the other senders write one whole frame at a time.
+			lock (this)
+			{
+				stream.Write(bytes, 0, bytes.Length);
+				stream.Flush();
+			}
 		}
 		catch(Exception){
             Disconnect();
@@ -319,9 +326,8 @@ public class uThoreClient
 			}
 
 			var id = BitConverter.ToInt16(id2b, 0);
-			// ToInt16 is signed, so a length field of 0x8000 or above reads as negative, and
-			// Array.Copy then throws into the catch below.
-			var datalength = BitConverter.ToInt16(datalength2b, 0);
+			// The length is unsigned, as the sender writes it.
+			var datalength = BitConverter.ToUInt16(datalength2b, 0);
 
 			// Partial payload: keep everything, header included, so the header is parsed again
 			// once more bytes arrive. Example: 4 + 10 needed, 9 held, wait for more.
@@ -336,11 +342,17 @@ public class uThoreClient
 			Array.Copy(temp, 4, dataBB, 0, datalength);
 
 
-			var ge = new GE(id, dataBB);
+			// A frame that fails to decode is dropped alone; the frames after it are still read.
+			try
+			{
+				var ge = new GE(id, dataBB);
 
-
-
-			this.delegateGE(ge);
+				this.delegateGE(ge);
+			}
+			catch (Exception e)
+			{
+				this.Log(e.ToString());
+			}
 
 
 			// Several frames may arrive in one read; the leftover is handled by recursion, one

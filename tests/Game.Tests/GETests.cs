@@ -50,4 +50,13 @@ public class GETests
         Assert.Equal("PL", decoded["Symbol"]);
         Assert.Equal(3, decoded["id"]);
     }
+
+    [Fact]
+    public void EncodesAnSByteAndRefusesAHashtableHoldingOtherThanPrimitivesAndStrings()
+    {
+        GE.init();
+        Assert.Equal(new byte[] { 0x02, 5 }, new GE("Ping", new ArrayList { (sbyte)5 }).BB[4..]);
+        byte[] bb = new GE("Ping", new ArrayList { new Hashtable { { "list", new System.Collections.Generic.List<int> { 1 } } } }).BB;
+        Assert.Throws<System.Runtime.Serialization.SerializationException>(() => new GE((short)1000, bb[4..]));
+    }
 }

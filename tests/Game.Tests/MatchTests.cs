@@ -93,15 +93,19 @@ public class MatchTests
     }
 
     [Fact]
-    public void WorldInfoStopsAtTheFirstKnownId()
+    public void WorldInfoSkipsAKnownIdAndWaitsForThePlayersOwnRow()
     {
         using var h = InMatch("DM", out _);
         ArrayList Row(int wid, string name) => new ArrayList { wid, 50 + wid, name, 0, "ninja_black_01", 0f, 0f, 0f, (short)0, (short)0 };
         ComEventSystem.comWorldInfo = new ArrayList { Row(1, "Ann"), Row(7, "Eve") };
-        h.Step(0.3f);
-        Assert.False(Character("Eve") || NetworkObjectsManager.Instance.GetNetworkObject(7) != null);
-        ComEventSystem.comWorldInfo = new ArrayList { Row(7, "Eve"), Row(1, "Ann") };
         Assert.True(h.StepUntil(() => Character("Eve") && NetworkObjectsManager.Instance.GetNetworkObject(7) != null));
+        // As at the first world's entry: before the player's own row, another is neither registered nor left in the scene.
+        int npcs = Host.Objects.OfType<GameObject>().Count(o => o.name == "NPCCharacter(Clone)");
+        typeof(InfoDataModel).GetField("_playerWoInfo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(GameData.playerGameInfo, null);
+        ComEventSystem.comWorldInfo = new ArrayList { Row(8, "Cid"), Row(9, "Dan") };
+        h.Step(0.3f);
+        Assert.Null(NetworkObjectsManager.Instance.GetNetworkObject(9));
+        Assert.Equal(npcs, Host.Objects.OfType<GameObject>().Count(o => o.name == "NPCCharacter(Clone)"));
     }
 
     [Fact]
