@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using AssetBundles;
 using UnityEngine;
 using UnityEngine.Events;
@@ -47,7 +48,7 @@ public class AssetBundleAssetsLoader : Singleton<AssetBundleAssetsLoader>, IInit
         var request = AssetBundleManager.Initialize();
         if (request != null)
             yield return StartCoroutine(request);
-        this.manifest = request.GetAsset<AssetBundleManifest>();
+        this.manifest = request?.GetAsset<AssetBundleManifest>();
 
         Logger.Log("[Poszlo] heheehhe");
         m_initialized = true;
@@ -80,7 +81,7 @@ public class AssetBundleAssetsLoader : Singleton<AssetBundleAssetsLoader>, IInit
     {
         m_keys.Remove(assetName);
         if (m_currentDownloadedAsset == assetName)
-            m_currentDownloadedAsset = m_keys.GetEnumerator().Current.Value?.asstName;
+            m_currentDownloadedAsset = m_keys.Values.FirstOrDefault()?.asstName;
     }
 
     private void Update()
@@ -97,7 +98,12 @@ public class AssetBundleAssetsLoader : Singleton<AssetBundleAssetsLoader>, IInit
 
     public void LoadMap(string mapName, Action onCompleteCallback, Action<float, int, int> onProgressChange)
     {
-        StartCoroutine(LoadLevel(mapName, onCompleteCallback));
+        StartCoroutine(LoadLevel(mapName, () => { OnDownloadEndHandler(mapName); onCompleteCallback?.Invoke(); },
+            (percent, bytesDownloaded, allBytes) =>
+            {
+                OnProgressDataHandler(mapName, percent, bytesDownloaded, allBytes);
+                onProgressChange?.Invoke(percent, bytesDownloaded, allBytes);
+            }));
     }
 
     /// <summary>

@@ -22,7 +22,7 @@ public class CharactersData : IInitializable
     private MultipleAvatarsDataLoader multipleAvatarsLoader = new MultipleAvatarsDataLoader();
 
     /// <summary>
-    /// One frame is yielded if no avatars have arrived yet; the reply is not awaited beyond that.
+    /// Frames are yielded until the avatars reply has brought at least one avatar.
     /// </summary>
     public IEnumerator Initialize(ComInitDTO initData) 
     {
@@ -32,7 +32,7 @@ public class CharactersData : IInitializable
        
 
         //Wait for response
-        if(avatarsData.Count == 0)
+        while(avatarsData.Count == 0)
         { 
             yield return null;
         }
@@ -69,12 +69,12 @@ public class CharactersData : IInitializable
     /// </summary>
     public void RequestAvatar(Action<AvatarData, CharacterDTO> callback, string modelName, CharacterDTO character = new CharacterDTO())
     {
-        // Returns null for an unknown name, and then the isLoaded check below throws.
+        // Returns null for an unknown name, and then the callback is not called.
         var avatar = GetCharacterData(modelName);
         // A default DTO has no id, which means the caller gave no character and the avatar's
         // default is used.
         bool characterIsSet = string.IsNullOrEmpty(character.id)==false;
-        if (callback != null)
+        if (callback != null && avatar != null)
         {
             if (avatar.isLoaded)
             {

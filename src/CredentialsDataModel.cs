@@ -80,8 +80,11 @@ public class CredentialsDataModel : IInitializable
     {
         CredentialsDTO storage = new CredentialsDTO();
         credentials.Copy(storage);
-        // The token is blanked so only the other fields are saved between sessions.
+        // The token is blanked so only the other fields are saved between sessions, and the
+        // password is kept only while keep-logged-in is on.
         storage.token = "";
+        if (keepLoggedIn == false)
+            storage.pass = "";
         Logger.Log(storage);
         string json = JsonUtility.ToJson(storage);
         string base64Json = Convert.ToBase64String(Encoding.UTF8.GetBytes(json));

@@ -113,7 +113,7 @@ public sealed class GameData : Singleton<GameData>, IInitializable
             string t = languageData.GetTextValue(id);
 
 
-            s = Regex.Replace(s, rs, t);
+            s = s.Replace(rs, t);
         }
 
         return s;
@@ -141,7 +141,7 @@ public sealed class GameData : Singleton<GameData>, IInitializable
 
             if (t != null)
             {
-                s = Regex.Replace(s, rs, t);
+                s = s.Replace(rs, t);
             }
         }
 

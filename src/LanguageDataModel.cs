@@ -61,7 +61,7 @@ public class LanguageDataModel : IInitializable
 
     public IEnumerator SetLanguage(LanguageDTO langDTO)
     {
-        WWW www = new WWW(ServerConfig.UrlLanguage + "&id=" + langDTO.countryDTO.id);
+        using WWW www = new WWW(ServerConfig.UrlLanguage + "&id=" + langDTO.countryDTO.id);
         yield return www;
         // An empty or failed response leaves the current language and the saved preferences as
         // they were.

@@ -123,6 +123,18 @@ public class LoginTests
     }
 
     [Fact]
+    public void WithKeepMeLoggedInOffALoginSavesNoPassword()
+    {
+        string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+        File.WriteAllText(prefs, "{\"ints\":{\"KeepMeLoggedIn\":0}}");
+        using var h = Start(prefs);
+        AddBob(h);
+        LogIn(h, "bob@x.y", "pw");
+        Assert.True(h.StepUntil(() => !h.Active("LoginPopup")));
+        Assert.Equal("", GameData.credentialsData.RestoreCredentials().pass);
+    }
+
+    [Fact]
     public void AfterAServerRestartTheRetryButtonLogsInAgainByToken()
     {
         string state = Path.Combine(Path.GetTempPath(), "state-" + Guid.NewGuid() + ".json");

@@ -19,6 +19,16 @@ public class StartTests
     }
 
     [Fact]
+    public void ASlowAvatarsReplyIsAwaitedBeforeTheLoginPopupOpens()
+    {
+        using var h = new Harness();
+        var fighters = h.Server.Master.Handlers["Fighters"];
+        h.Server.Master.Handlers["Fighters"] = (s, a) => { Thread.Sleep(1000); fighters(s, a); };
+        Assert.True(h.StepUntil(() => h.Active("LoginWindow")));
+        Assert.Contains("ninja", GameData.characterData.GetCharacterNames());
+    }
+
+    [Fact]
     public void WithoutServerShowsTheNoConnectionPopupAndItsButtonConnectsOnceTheServerIsUp()
     {
         using var h = new Harness(withServer: false);

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient s_http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         volatile bool m_done;
@@ -34,5 +34,7 @@ namespace UnityEngine
         public string error => m_done ? m_error : null;
         public string text => m_done ? Encoding.UTF8.GetString(m_bytes).TrimStart('\uFEFF') : "";
         public override bool keepWaiting => !m_done;
+        /// <summary>Nothing native to release here.</summary>
+        public void Dispose() { }
     }
 }
