@@ -173,10 +173,10 @@ public class AngleSplatTelegraph : SplatTelegraph
             // Flattened to the caster's height so only the horizontal angle counts.
             m_cachedInRangeObjectPosition.y = transform.position.y;
             m_targetDir = m_cachedInRangeObjectPosition - transform.position;
-            // Angle from forward in degrees, 0 to 180. It is tested against m_angleFromInit, so
-            // hits ignore the opening tween.
+            // Angle from forward in degrees, 0 to 180. It is tested against half of m_angleFromInit,
+            // the opening on each side, so hits ignore the opening tween.
             m_targetAngle = Vector3.Angle(m_targetDir.normalized, transform.forward);
-            if (m_targetAngle < m_angleFromInit)
+            if (m_targetAngle < m_angleFromInit / 2)
             {
                 results[nextInRange] = m_tmpResults[i];
                 nextInRange++;

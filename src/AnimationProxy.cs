@@ -207,7 +207,7 @@ public class AnimationProxy : MonoBehaviour
             // Flattens the height so the look target only turns the head sideways.
             targetPos.y = transform.position.y;
             Vector3 direction = (transform.position - targetPos); //returns a Vector3
-            animator.SetLookAtPosition(direction * 20);
+            animator.SetLookAtPosition(transform.position + direction * 20);
         }
     }
 

@@ -51,10 +51,6 @@ public class ClearCoursor : MonoBehaviour {
                     NetworkClientManager.Instance.SendCommandServer(ServerType.World, m_moveCommand);          
                 }
             }
-            
-            // Sent every frame the ray hits away from UI, even with no button pressed, repeating
-            // the last stored move target.
-            NetworkClientManager.Instance.SendCommandServer(ServerType.World, m_moveCommand);          
         }
     }
 }

@@ -17,6 +17,10 @@ public class CurrencyComponent : MonoBehaviour {
         OnCurrencyChange(GameData.Currency.cash, GameData.Currency.tokens);
     }
 
+    private void OnDestroy() {
+        GameData.Currency.OnCurrencyAmountChange -= OnCurrencyChange;
+    }
+
     private void OnCurrencyChange(int cash, int tokens) {
         if (quantityText == null) {
             return;

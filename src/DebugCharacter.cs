@@ -157,7 +157,7 @@ public class DebugCharacter : MonoBehaviour
 		// partial stick tilt still gives slower movement.
 		if (axis.magnitude > 1)
 			axis.Normalize();
-		Vector3 direction = camera.transform.RelativeDirectionV3(axis);
+		Vector3 direction = Camera.main.transform.RelativeDirectionV3(axis);
 
 		if (movement != null)
 			movement.ApplyMove(direction);

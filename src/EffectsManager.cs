@@ -24,6 +24,10 @@ public class EffectsManager : MonoBehaviour {
         ComEventSystem.OnComEffects += OnEffectsUpdate;
     }
 
+    private void OnDestroy() {
+        ComEventSystem.OnComEffects -= OnEffectsUpdate;
+    }
+
     private void ClearAll() {
         PlayerEffect[] phMenus = GetComponentsInChildren<PlayerEffect>();
         foreach (PlayerEffect phMenu in phMenus) {

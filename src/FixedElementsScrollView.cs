@@ -48,7 +48,7 @@ public class FixedElementsScrollView : MonoBehaviour {
         if (_viewportRows <= 0) _viewportRows = 1;
         (autoGrid.transform as RectTransform).anchoredPosition = Vector2.zero;
         autoGrid.columnCount = _columns;
-        autoGrid.rowCount = _columns;
+        autoGrid.rowCount = _viewportRows;
     }
 
     public T AddElement<T>() {

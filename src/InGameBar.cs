@@ -27,11 +27,12 @@ public class InGameBar : MonoBehaviour
     private StringBuilder m_stringBuilder = new StringBuilder();
 
     private int m_tmpWID;
+    private Action<ComRemoveWorldObjectDTO> m_onRemoveObject;
 
     void Awake()
     {
         NetworkObjectsManager.OnCharatcerAdded += AddCharacter;
-        ComEventSystem.OnRemoveObject += comRemoveObject => Remove(comRemoveObject.wid);
+        ComEventSystem.OnRemoveObject += m_onRemoveObject = comRemoveObject => Remove(comRemoveObject.wid);
     }
 
     public void AddCharacter(INetworkCharacterObject characterObject)
@@ -66,11 +67,10 @@ public class InGameBar : MonoBehaviour
         return Resources.Load<Sprite>("Images/Characters/" + id.Substring(0, id.IndexOf('_')));
     }
 
-    /// <summary>
-    /// AddCharacter and the removal stay subscribed to the static events after this object is destroyed.
-    /// </summary>
     void OnDestroy()
     {
+        NetworkObjectsManager.OnCharatcerAdded -= AddCharacter;
+        ComEventSystem.OnRemoveObject -= m_onRemoveObject;
         blueTeamArea.DestroyChildren();
         redTeamArea.DestroyChildren();
         m_avatars.Clear();

@@ -34,9 +34,9 @@ public class LerpStrategy : INetworkMovementStrategy
     void CalculateAverageTime()
     {
         // Interval between updates; a repeat within one frame gives 0 and is left out of the
-        // average.
+        // average, as is the first update, which has no previous one.
         m_currentReceivedTime = Time.time - m_lastReceivedTime;
-        if (m_currentReceivedTime > 0)
+        if (m_currentReceivedTime > 0 && m_lastReceivedTime > 0)
         {
             m_average.AddData(m_currentReceivedTime);
         }

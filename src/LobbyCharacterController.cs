@@ -108,6 +108,11 @@ public class LobbyCharacterController : MonoBehaviour
         GameData.characterData.OnSelectedCharacterChange += OnSelectedCharacterChange;
     }
 
+    void OnDestroy()
+    {
+        GameData.characterData.OnSelectedCharacterChange -= OnSelectedCharacterChange;
+    }
+
     private void OnSelectedCharacterChange(CharacterDTO character)
     {
         LoadSelectedCharacter();
@@ -123,7 +128,7 @@ public class LobbyCharacterController : MonoBehaviour
         if (movement != null)
         {
             if (!AreaUI.LobbyUIViews.Instance.active)
-                movement.ApplyMove(camera.transform.RelativeDirectionV3(AwsomeRewiredManager.Instance.moveAxis).normalized);
+                movement.ApplyMove(Camera.main.transform.RelativeDirectionV3(AwsomeRewiredManager.Instance.moveAxis).normalized);
         }
 
         if (m_rotationEventData != null)

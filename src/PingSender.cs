@@ -53,6 +53,11 @@ public class PingSender : MonoBehaviour
         StartCoroutine(SendPing());
         ComEventSystem.OnPing += OnPing;
     }
+
+    void OnDestroy()
+    {
+        ComEventSystem.OnPing -= OnPing;
+    }
     #endregion
 
     private IEnumerator SendPing()

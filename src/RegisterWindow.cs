@@ -25,6 +25,8 @@ public class RegisterWindow : UICredentialsWindow {
     private FixedElementsScrollView _fixedScrollView;
     private List<CountryChooseComponent> _countries = new List<CountryChooseComponent>();
     private CountryDTO _selectedCountryComponent;
+    private Action<ComRegisterDTO> _onRegisterSuccess;
+    private Action<string> _onRegisterError;
 
     /// <summary>
     /// The success handler saves the email and password from the input fields, so those fields must
@@ -40,7 +42,7 @@ public class RegisterWindow : UICredentialsWindow {
         alarmLogText.text = "";
 
         //? SUBSCRIBE COM EVENT
-        ComEventSystem.OnRegisterSuccess += (data) => {
+        ComEventSystem.OnRegisterSuccess += _onRegisterSuccess = (data) => {
             alarmLogText.text = "OK";
             GameData.credentialsData.credentials = new CredentialsDTO() {
                 email = emailInput.text,
@@ -50,13 +52,15 @@ public class RegisterWindow : UICredentialsWindow {
             CredentialsController.Restore();
             CredentialsController.SetState(CredentialsController.LoginState.Login);
         };
-        ComEventSystem.OnRegisterError += (error) => {
+        ComEventSystem.OnRegisterError += _onRegisterError = (error) => {
             alarmLogText.text = GameData.languageData.GetTextValue(error);
         };
     }
 
     protected override void OnDestroy() {
         registerButton.onClick.RemoveAllListeners();
+        ComEventSystem.OnRegisterSuccess -= _onRegisterSuccess;
+        ComEventSystem.OnRegisterError -= _onRegisterError;
         base.OnDestroy();
     }
 

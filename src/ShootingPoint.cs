@@ -47,6 +47,10 @@ public class ShootingPoint : MonoBehaviour
         {
             _animationProxy.OnShootFX -= OnShootFX;
         }
+        if (_particleFX != null)
+        {
+            Destroy(_particleFX.gameObject);
+        }
     }
 
     private void OnShootFX(AnimationProxy.ShootingHand hand)

@@ -26,7 +26,7 @@ public class TestingStrategy : INetworkMovementStrategy
     {
         m_latestCorrectPos = position;
         m_currentReceivedTime = Time.time - m_lastReceivedTime;
-        if (m_currentReceivedTime > 0)
+        if (m_currentReceivedTime > 0 && m_lastReceivedTime > 0)
         {
             m_average.AddData(m_currentReceivedTime);
         }

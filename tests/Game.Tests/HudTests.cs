@@ -130,8 +130,12 @@ public class HudTests
             Assert.Equal(ms > 160 ? ping.HighCol : ms > 70 ? ping.MediumCol : ping.LowCol, ping.PingText.color);
         }
         AssertPing();
+        var lobby = Harness.Find("Ping").GetComponent<PingSender>();
         InMatch(h, "DM");
+        // A ping still out when the lobby was left: the match's reply is not taken by the lobby's sender.
+        lobby.sentTime = Time.time;
         AssertPing();
+        Assert.NotEqual(0, lobby.sentTime);
         Assert.True(h.StepUntil(() => reported.Contains(ServerType.Master) && reported.Contains(ServerType.World)));
     }
 }

@@ -127,9 +127,14 @@ public class LobbyTests
         Assert.True(h.StepUntil(() => all != null));
         Assert.Equal(CharacterDTO.CharacterStatus.Owned, all[1].GetVariationByID("wrestler_blue_01").charatcerStatus);
 
+        // The hideout entered again (as after a match): only the new lobby character loads the switched model.
+        SceneManager.LoadScene(HideoutScene.Name);
+        h.Step(0.2f);
         Switch("wrestler_blue_01");
         Transform character = Harness.Find("LobbyCharacter").transform;
         Assert.True(h.StepUntil(() => character.childCount == 1 && character.GetChild(0).name == "wrestler_blue_01(Clone)"));
+        h.Step(0.2f);
+        Assert.Single(Host.Objects, o => o.name == "wrestler_blue_01(Clone)");
         Assert.Equal("wrestler_blue_01", GameData.characterData.selectedCharacter.id);
     }
 

@@ -117,6 +117,10 @@ public class MatchTests
         Click(h, 1010, 570);
         Assert.True(h.StepUntil(() => ann.transform.position == new Vector3(5, 0, 3)));
         Assert.Contains("[world] <- Move [5, 0, 3]", h.Output.ToString());
+        // Released over the ground, it sends no more moves.
+        int moves = Count(h, "[world] <- Move [");
+        h.Step(0.5f);
+        Assert.Equal(moves, Count(h, "[world] <- Move ["));
         Assert.Contains(", position (5.00, 0.00, 3.00), speed ", h.Type("show PlayerCharacter(Clone)"));
         Assert.Contains(", wid 1, health 100, state Normal, animation 0, yaw 59", h.Type("show PlayerCharacter(Clone)"));
     }
@@ -192,6 +196,10 @@ public class MatchTests
         Assert.True(h.StepUntil(() => h.Type("show BuffList").Contains("EffectIcon(Clone): active, sprite Fury\n    EffectCount: active, text \"3\"")));
         ComEventSystem.comEffects = new ArrayList { 1, "Fury", 0, 5, 0 };
         Assert.True(h.StepUntil(() => Harness.Find("BuffList").transform.childCount == 0));
+        // Once the match is left, an effect on another player finds no manager to handle it.
+        h.Type("click EndMatchButton");
+        Assert.True(h.StepUntil(() => h.Active("PlayMenuButton")));
+        Assert.Null(Record.Exception(() => ComEventSystem.comEffects = new ArrayList { 2, "Fury", 3, 5, 0 }));
     }
 
     [Fact]
@@ -219,13 +227,13 @@ public class MatchTests
             objects.ForEach(o => o.SetActive(false));
             return string.Join(" ", found.Take(n).Select(c => c.name));
         }
-        // Aim: nearest to the marker, area (6) along the direction; Angle: within progress x range nearest first, then by angle from
-        // the left; Rect: in the line, nearest to the caster; Circle: within range, nearest first.
+        // Aim: nearest to the marker, area (6) along the direction; Angle (60 degrees: 30 each side, P is 45 off): within progress x
+        // range nearest first, then by angle from the left; Rect: in the line, nearest to the caster; Circle: within range, nearest first.
         t[0].direction = new Vector2(1, 0);
         Assert.Equal("E F G", Targets(t[0], ("F", 4, 0), ("G", 8.5f, 0), ("E", 6, 1), ("A", 1, 0)));
         t[1].direction = new Vector2(0, 1);
         t[1].progress = 0.5f;
-        Assert.Equal("I H J K", Targets(t[1], ("K", 2, 3.5f), ("H", 0, 2), ("J", -2, 3.5f), ("I", 0, 1), ("B", 0, -2)));
+        Assert.Equal("I H J K", Targets(t[1], ("K", 2, 3.5f), ("H", 0, 2), ("J", -2, 3.5f), ("I", 0, 1), ("B", 0, -2), ("P", 3, 3)));
         t[2].direction = new Vector2(1, 0);
         Assert.Equal("L N M", Targets(t[2], ("M", 6, 0.5f), ("L", 1, 0), ("N", 3, 0.2f), ("O", 3, 3)));
         Assert.Equal("A C B", Targets(t[3], ("B", 3, 0), ("D", 6, 0), ("A", 1, 0), ("C", 0, -2)));

@@ -85,6 +85,9 @@ public class PlayTests
         Assert.True(h.StepUntil(() => h.Active("DMButton")));
         h.Type("click DMButton");
         Assert.True(h.StepUntil(() => h.Active("EndMatchButton") && !h.Active("LoadingScreen")));
+        // The first match's bar is gone: only the second's lists the player.
+        Assert.True(h.StepUntil(() => h.Type("show InGameBar").Contains("Player|")));
+        Assert.Single(UnityEngine.Host.Objects, o => o.name.StartsWith("Player|"));
         h.Type("click EndMatchButton");
         Assert.True(h.StepUntil(() => h.Active("PlayMenuButton") && h.Output.ToString().Contains("[world] uid 1 left world 2")));
     }
