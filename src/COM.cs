@@ -4,7 +4,7 @@ using System.Collections;
 public class COM
 {
 	// Override this
-	public virtual void Execute(uThoreClient uTC, ArrayList D)
+	public virtual void Execute(uThoreClient uTC, ArrayList data)
 	{
 	}
 

@@ -5,8 +5,8 @@ using System.Collections;
 /// </summary>
 public class comAnim : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		ComEventSystem.comAnimation = D;
+		ComEventSystem.comAnimation = data;
 	}
 }

@@ -6,8 +6,8 @@ using UnityToolbag;
 /// </summary>
 public class comAnnounce : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		Dispatcher.InvokeAsync(() => uiAnnounces.Set((string)D[0], System.Convert.ToSingle(D[1])));
+		Dispatcher.InvokeAsync(() => uiAnnounces.Set((string)data[0], System.Convert.ToSingle(data[1])));
 	}
 }

@@ -6,8 +6,8 @@ using UnityToolbag;
 /// </summary>
 public class comEndGameDM : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		Dispatcher.InvokeAsync(() => WorldCanvas.Instance.endGameDM.SetFromCom(D));
+		Dispatcher.InvokeAsync(() => WorldCanvas.Instance.endGameDM.SetFromCom(data));
 	}
 }

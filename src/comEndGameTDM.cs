@@ -6,8 +6,8 @@ using UnityToolbag;
 /// </summary>
 public class comEndGameTDM : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		Dispatcher.InvokeAsync(() => WorldCanvas.Instance.endGameTDM.SetFromCom(D));
+		Dispatcher.InvokeAsync(() => WorldCanvas.Instance.endGameTDM.SetFromCom(data));
 	}
 }

@@ -6,8 +6,8 @@ using UnityToolbag;
 /// </summary>
 public class comFightStats : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		Dispatcher.InvokeAsync(() => WorldCanvas.Instance.FightStats.SetFromArray(D));
+		Dispatcher.InvokeAsync(() => WorldCanvas.Instance.FightStats.SetFromArray(data));
 	}
 }

@@ -5,8 +5,8 @@ using System.Collections;
 /// </summary>
 public class comFighters : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		ComEventSystem.comFighters = D;
+		ComEventSystem.comFighters = data;
 	}
 }

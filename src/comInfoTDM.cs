@@ -6,8 +6,8 @@ using UnityToolbag;
 /// </summary>
 public class comInfoTDM : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		Dispatcher.InvokeAsync(() => WorldCanvas.Instance.infoTDM.Set((int)D[0], (int)D[1]));
+		Dispatcher.InvokeAsync(() => WorldCanvas.Instance.infoTDM.Set((int)data[0], (int)data[1]));
 	}
 }

@@ -5,8 +5,8 @@ using System.Collections;
 /// </summary>
 public class comInit : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		ComEventSystem.comInitArrayList = D;
+		ComEventSystem.comInitArrayList = data;
 	}
 }

@@ -5,11 +5,11 @@ using System.Collections;
 /// </summary>
 public class comLogin : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		if ((bool)D[0])
-			ComEventSystem.comLoginArrayList = D;
+		if ((bool)data[0])
+			ComEventSystem.comLoginArrayList = data;
 		else
-			ComEventSystem.comLoginError = (string)D[1];
+			ComEventSystem.comLoginError = (string)data[1];
 	}
 }

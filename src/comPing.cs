@@ -5,8 +5,8 @@ using System.Collections;
 /// </summary>
 public class comPing : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		ComEventSystem.comPing = D;
+		ComEventSystem.comPing = data;
 	}
 }

@@ -5,8 +5,8 @@ using System.Collections;
 /// </summary>
 public class comProfileHistory : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		winProfileHistory.SetFromCom(D);
+		winProfileHistory.SetFromCom(data);
 	}
 }

@@ -5,8 +5,8 @@ using System.Collections;
 /// </summary>
 public class comProfileRanking : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		winProfileRanking.SetFromCom(D);
+		winProfileRanking.SetFromCom(data);
 	}
 }

@@ -5,8 +5,8 @@ using System.Collections;
 /// </summary>
 public class comProfileStats : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		winProfileStats.SetFromCom(D);
+		winProfileStats.SetFromCom(data);
 	}
 }

@@ -5,11 +5,11 @@ using System.Collections;
 /// </summary>
 public class comRegister : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		if ((bool)D[0])
-			ComEventSystem.comRegisterArrayList = D;
+		if ((bool)data[0])
+			ComEventSystem.comRegisterArrayList = data;
 		else
-			ComEventSystem.comRegisterError = (string)D[1];
+			ComEventSystem.comRegisterError = (string)data[1];
 	}
 }

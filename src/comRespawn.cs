@@ -5,8 +5,8 @@ using System.Collections;
 /// </summary>
 public class comRespawn : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		ComEventSystem.comRespawn = D;
+		ComEventSystem.comRespawn = data;
 	}
 }

@@ -5,8 +5,8 @@ using System.Collections;
 /// </summary>
 public class comShopSets : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		winShopSets.SetFromCom(D);
+		winShopSets.SetFromCom(data);
 	}
 }

@@ -5,8 +5,8 @@ using System.Collections;
 /// </summary>
 public class comShopTokens : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		winShopTokens.SetFromCom(D);
+		winShopTokens.SetFromCom(data);
 	}
 }

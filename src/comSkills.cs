@@ -5,8 +5,8 @@ using System.Collections;
 /// </summary>
 public class comSkills : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		ComEventSystem.comSkillsInit = D;
+		ComEventSystem.comSkillsInit = data;
 	}
 }

@@ -5,8 +5,8 @@ using System.Collections;
 /// </summary>
 public class comSpawn : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		ComEventSystem.comSpawn = D;
+		ComEventSystem.comSpawn = data;
 	}
 }

@@ -6,8 +6,8 @@ using UnityToolbag;
 /// </summary>
 public class comZegar : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		Dispatcher.InvokeAsync(() => Zegar.SetFromCom(D));
+		Dispatcher.InvokeAsync(() => Zegar.SetFromCom(data));
 	}
 }

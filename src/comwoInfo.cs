@@ -5,8 +5,8 @@ using System.Collections;
 /// </summary>
 public class comwoInfo : COM
 {
-	public override void Execute(uThoreClient uTC, ArrayList D)
+	public override void Execute(uThoreClient uTC, ArrayList data)
 	{
-		ComEventSystem.comWorldInfo = D;
+		ComEventSystem.comWorldInfo = data;
 	}
 }
