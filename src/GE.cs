@@ -131,24 +131,24 @@ public class GE {
     }
     protected byte[] getBBfromObj(object ob) {
         TypeCode typeCode = Type.GetTypeCode(ob.GetType());
-		byte[] header = new byte[0];
-		byte[] mainData = new byte[0];
+		byte[] body = new byte[0];
+		byte[] tag = new byte[0];
         byte[] typeData = new byte[0];
-        byte[] sizeData = new byte[0];
+        byte[] valueOrLength = new byte[0];
 		switch (typeCode) {
 			case TypeCode.Boolean: {
 					typeData = BitConverter.GetBytes((short) 1);
                     
-                    mainData = new byte[1];
-                    mainData[0] = typeData[0];
+                    tag = new byte[1];
+                    tag[0] = typeData[0];
                     
 					typeData = BitConverter.GetBytes((bool) ob ? (short) 1 : (short) 0);
 					
-                    sizeData = new byte[1];
-                    sizeData[0] = typeData[0];
+                    valueOrLength = new byte[1];
+                    valueOrLength[0] = typeData[0];
 					if (BitConverter.IsLittleEndian) {
-						mainData = ReverseBytes(mainData);
-						sizeData = ReverseBytes(sizeData);
+						tag = ReverseBytes(tag);
+						valueOrLength = ReverseBytes(valueOrLength);
 					}
 				}
 				break;
@@ -156,96 +156,96 @@ public class GE {
 			case TypeCode.SByte: {
 					typeData = BitConverter.GetBytes((short) 2);
 					
-                    mainData = new byte[1];
-                    mainData[0] = typeData[0];
+                    tag = new byte[1];
+                    tag[0] = typeData[0];
                 
 					typeData = BitConverter.GetBytes(Convert.ToInt16(ob));
 					
-                    sizeData = new byte[1];
-                    sizeData[0] = typeData[0];
+                    valueOrLength = new byte[1];
+                    valueOrLength[0] = typeData[0];
 					if (BitConverter.IsLittleEndian) {
-						mainData = ReverseBytes(mainData);
-						sizeData = ReverseBytes(sizeData);
+						tag = ReverseBytes(tag);
+						valueOrLength = ReverseBytes(valueOrLength);
 					}
 				}
 				break;
 			case TypeCode.Int16: {
 					typeData = BitConverter.GetBytes((short) 3);
 					
-                    mainData = new byte[1];
-                    mainData[0] = typeData[0];
+                    tag = new byte[1];
+                    tag[0] = typeData[0];
                     
-					sizeData = BitConverter.GetBytes((short) ob);
+					valueOrLength = BitConverter.GetBytes((short) ob);
 					if (BitConverter.IsLittleEndian) {
-						mainData = ReverseBytes(mainData);
-						sizeData = ReverseBytes(sizeData);
+						tag = ReverseBytes(tag);
+						valueOrLength = ReverseBytes(valueOrLength);
 					}
 				}
 				break;
 			case TypeCode.Int32: {
 					typeData = BitConverter.GetBytes((short) 4);
 					
-                    mainData = new byte[1];
-                    mainData[0] = typeData[0];
+                    tag = new byte[1];
+                    tag[0] = typeData[0];
                     
-					sizeData = BitConverter.GetBytes((int) ob);
+					valueOrLength = BitConverter.GetBytes((int) ob);
 					if (BitConverter.IsLittleEndian) {
-						mainData = ReverseBytes(mainData);
-						sizeData = ReverseBytes(sizeData);
+						tag = ReverseBytes(tag);
+						valueOrLength = ReverseBytes(valueOrLength);
 					}
 				}
 				break;
 			case TypeCode.Single: {
 					typeData = BitConverter.GetBytes((short) 5);
 					
-                    mainData = new byte[1];
-                    mainData[0] = typeData[0];
+                    tag = new byte[1];
+                    tag[0] = typeData[0];
                     
-					sizeData = BitConverter.GetBytes((float) ob);
+					valueOrLength = BitConverter.GetBytes((float) ob);
 					if (BitConverter.IsLittleEndian) {
-						mainData = ReverseBytes(mainData);
-						sizeData = ReverseBytes(sizeData);
+						tag = ReverseBytes(tag);
+						valueOrLength = ReverseBytes(valueOrLength);
 					}
 				}
 				break;
 			case TypeCode.Int64: {
 					typeData = BitConverter.GetBytes((short) 6);
 					
-                    mainData = new byte[1];
-                    mainData[0] = typeData[0];
+                    tag = new byte[1];
+                    tag[0] = typeData[0];
                     
-					sizeData = BitConverter.GetBytes((long) ob);
+					valueOrLength = BitConverter.GetBytes((long) ob);
 					if (BitConverter.IsLittleEndian) {
-						mainData = ReverseBytes(mainData);
-						sizeData = ReverseBytes(sizeData);
+						tag = ReverseBytes(tag);
+						valueOrLength = ReverseBytes(valueOrLength);
 					}
 				}
 				break;
 			case TypeCode.Double: {
 					typeData = BitConverter.GetBytes((short) 7);
 					
-                    mainData = new byte[1];
-                    mainData[0] = typeData[0];
+                    tag = new byte[1];
+                    tag[0] = typeData[0];
                     
-					sizeData = BitConverter.GetBytes((double) ob);
+					valueOrLength = BitConverter.GetBytes((double) ob);
 					if (BitConverter.IsLittleEndian) {
-						mainData = ReverseBytes(mainData);
-						sizeData = ReverseBytes(sizeData);
+						tag = ReverseBytes(tag);
+						valueOrLength = ReverseBytes(valueOrLength);
 					}
 				}
 				break;
 			case TypeCode.String: {
 					typeData = 		BitConverter.GetBytes((short) 11);
                     
-                    mainData = new byte[1];
-                    mainData[0] = typeData[0];
+                    tag = new byte[1];
+                    tag[0] = typeData[0];
 
-                    header = System.Text.Encoding.UTF8.GetBytes((string) ob);
+                    body = System.Text.Encoding.UTF8.GetBytes((string) ob);
 					
-                    sizeData = BitConverter.GetBytes((short) header.Length);
+                    valueOrLength = BitConverter.GetBytes((short) body.Length);
 					if (BitConverter.IsLittleEndian) {
-						mainData = ReverseBytes(mainData);
-						sizeData = ReverseBytes(sizeData);
+						tag = ReverseBytes(tag);
+						valueOrLength = ReverseBytes(valueOrLength);
 					}
 				}
 				break;
@@ -255,31 +255,31 @@ public class GE {
                     if (atype.IsInstanceOfType(ob)) {
                         typeData = 		BitConverter.GetBytes((short) 12);
                     
-                        mainData = new byte[1];
-                        mainData[0] = typeData[0];
+                        tag = new byte[1];
+                        tag[0] = typeData[0];
                         
-                        header = _getBB((ArrayList) ob);
-                        sizeData = BitConverter.GetBytes((short) header.Length);
+                        body = _getBB((ArrayList) ob);
+                        valueOrLength = BitConverter.GetBytes((short) body.Length);
     				    if (BitConverter.IsLittleEndian) {
-    					    mainData = ReverseBytes(mainData);
-    					    sizeData = ReverseBytes(sizeData);
+    					    tag = ReverseBytes(tag);
+    					    valueOrLength = ReverseBytes(valueOrLength);
     				    }
                     } else if (htype.IsInstanceOfType(ob)) {
                         typeData = 		BitConverter.GetBytes((short) 0xD);
                         
-                        mainData = new byte[1];
-                        mainData[0] = typeData[0];
+                        tag = new byte[1];
+                        tag[0] = typeData[0];
                         
                         MemoryStream ms = new MemoryStream();
                         BinaryFormatter bf = new BinaryFormatter();
                         Hashtable ooo = (Hashtable) ob;
                         bf.Serialize(ms, ooo);
-                        header = ms.GetBuffer();
+                        body = ms.GetBuffer();
                         
-                        sizeData = BitConverter.GetBytes((short) header.Length);
+                        valueOrLength = BitConverter.GetBytes((short) body.Length);
     				    if (BitConverter.IsLittleEndian) {
-    					    mainData = ReverseBytes(mainData);
-    					    sizeData = ReverseBytes(sizeData);
+    					    tag = ReverseBytes(tag);
+    					    valueOrLength = ReverseBytes(valueOrLength);
     				    }
                     }
 				}
@@ -287,16 +287,16 @@ public class GE {
 		};
 		
 		
-		byte[] result = new byte[(mainData.Length + sizeData.Length + header.Length)];
+		byte[] result = new byte[(tag.Length + valueOrLength.Length + body.Length)];
       
-        if (mainData.Length > 0) {
-		    System.Array.Copy(mainData, 0, result, 0, mainData.Length);
+        if (tag.Length > 0) {
+		    System.Array.Copy(tag, 0, result, 0, tag.Length);
         }
-        if (sizeData.Length > 0) {
-		    System.Array.Copy(sizeData, 0, result, mainData.Length, sizeData.Length);
+        if (valueOrLength.Length > 0) {
+		    System.Array.Copy(valueOrLength, 0, result, tag.Length, valueOrLength.Length);
         }
-		if (header.Length > 0) {
-		    System.Array.Copy(header, 0, result, mainData.Length +  sizeData.Length, header.Length);
+		if (body.Length > 0) {
+		    System.Array.Copy(body, 0, result, tag.Length +  valueOrLength.Length, body.Length);
         }
       
 		return result;
@@ -305,135 +305,135 @@ public class GE {
 	private void _bb2al(byte[] bytes, ArrayList DATA) {
         int offset = 0;
 		while (offset < bytes.Length) {
-			byte[] _dumy = new byte[2];
-			System.Array.Copy(bytes, offset,  _dumy, 1,  1);        
+			byte[] buffer = new byte[2];
+			System.Array.Copy(bytes, offset,  buffer, 1,  1);        
             ++offset;
             if (BitConverter.IsLittleEndian) {
-                _dumy = ReverseBytes(_dumy);
+                buffer = ReverseBytes(buffer);
             }
-			short what = BitConverter.ToInt16(_dumy,0);
-			switch (what) {
+			short tag = BitConverter.ToInt16(buffer,0);
+			switch (tag) {
 				case 1: {
-                        _dumy = new byte[2];
-						System.Array.Copy(bytes, offset,  _dumy, 1,  1);
+                        buffer = new byte[2];
+						System.Array.Copy(bytes, offset,  buffer, 1,  1);
                         ++offset;
 						if (BitConverter.IsLittleEndian) {
-							_dumy = ReverseBytes(_dumy);
+							buffer = ReverseBytes(buffer);
 						}
-						bool value = (BitConverter.ToInt16(_dumy,0) == (short) 1);
+						bool value = (BitConverter.ToInt16(buffer,0) == (short) 1);
 						DATA.Add(value);
 					}
 					break;
 				case 2: {
-                        _dumy = new byte[2];
-						System.Array.Copy(bytes, offset,  _dumy, 1,  1);
+                        buffer = new byte[2];
+						System.Array.Copy(bytes, offset,  buffer, 1,  1);
                         ++offset;
 						if (BitConverter.IsLittleEndian) {
-							_dumy = ReverseBytes(_dumy);
+							buffer = ReverseBytes(buffer);
 						}
-						short value = BitConverter.ToInt16(_dumy,0);
+						short value = BitConverter.ToInt16(buffer,0);
 						DATA.Add(value);
 					}
 					break;
 				case 3: {
-                        _dumy = new byte[2];
-						System.Array.Copy(bytes, offset,  _dumy, 0,  2);
+                        buffer = new byte[2];
+						System.Array.Copy(bytes, offset,  buffer, 0,  2);
                         offset += 2;
 						if (BitConverter.IsLittleEndian) {
-							_dumy = ReverseBytes(_dumy);
+							buffer = ReverseBytes(buffer);
 						}
-						short value = BitConverter.ToInt16(_dumy,0);
+						short value = BitConverter.ToInt16(buffer,0);
 						DATA.Add(value);
 					}
 					break;
 				case 4: {
-                        _dumy = new byte[4];
-						System.Array.Copy(bytes, offset,  _dumy, 0,  4);
+                        buffer = new byte[4];
+						System.Array.Copy(bytes, offset,  buffer, 0,  4);
                         offset += 4;
 						if (BitConverter.IsLittleEndian) {
-							_dumy = ReverseBytes(_dumy);
+							buffer = ReverseBytes(buffer);
 						}
-						int value = BitConverter.ToInt32(_dumy,0);
+						int value = BitConverter.ToInt32(buffer,0);
 						DATA.Add(value);
 					}
 					break;
 				case 5: {
-                        _dumy = new byte[4];
-						System.Array.Copy(bytes, offset,  _dumy, 0,  4);
+                        buffer = new byte[4];
+						System.Array.Copy(bytes, offset,  buffer, 0,  4);
                         offset += 4;
 						if (BitConverter.IsLittleEndian) {
-							_dumy = ReverseBytes(_dumy);
+							buffer = ReverseBytes(buffer);
 						}
-						float value = BitConverter.ToSingle(_dumy,0);
+						float value = BitConverter.ToSingle(buffer,0);
 						DATA.Add(value);
 					}
 					break;
 				case 6: {
-                        _dumy = new byte[8];
-						System.Array.Copy(bytes, offset,  _dumy, 0,  8);
+                        buffer = new byte[8];
+						System.Array.Copy(bytes, offset,  buffer, 0,  8);
                         offset += 8;
 						if (BitConverter.IsLittleEndian) {
-							_dumy = ReverseBytes(_dumy);
+							buffer = ReverseBytes(buffer);
 						}
-						long value = BitConverter.ToInt64(_dumy,0);
+						long value = BitConverter.ToInt64(buffer,0);
 						DATA.Add(value);
 					}
 					break;
 				case 7: {
-                        _dumy = new byte[8];
-						System.Array.Copy(bytes, offset,  _dumy, 0,  8);
+                        buffer = new byte[8];
+						System.Array.Copy(bytes, offset,  buffer, 0,  8);
                         offset += 8;
 						if (BitConverter.IsLittleEndian) {
-							_dumy = ReverseBytes(_dumy);
+							buffer = ReverseBytes(buffer);
 						}
-						double value = BitConverter.ToDouble(_dumy,0);
+						double value = BitConverter.ToDouble(buffer,0);
 						DATA.Add(value);
 					}
 					break;
 				case 11: {
-						_dumy = new byte[2];
-						System.Array.Copy(bytes, offset,  _dumy, 0,  2);
+						buffer = new byte[2];
+						System.Array.Copy(bytes, offset,  buffer, 0,  2);
                         offset += 2;
 						if (BitConverter.IsLittleEndian) {
-							_dumy = ReverseBytes(_dumy);
+							buffer = ReverseBytes(buffer);
 						}
-						int slen = BitConverter.ToUInt16(_dumy,0);
-                        _dumy = new byte[slen];
-                        System.Array.Copy(bytes, offset,  _dumy, 0,  slen);
+						int slen = BitConverter.ToUInt16(buffer,0);
+                        buffer = new byte[slen];
+                        System.Array.Copy(bytes, offset,  buffer, 0,  slen);
                         offset += slen;
-                        string value = System.Text.Encoding.UTF8.GetString(_dumy);
+                        string value = System.Text.Encoding.UTF8.GetString(buffer);
 						DATA.Add(value);
 					}
 					break;
 				case 12: {
-						byte[] _dumy2 = new byte[2];
-						System.Array.Copy(bytes, offset,  _dumy2, 0,  2);
+						byte[] lengthBytes = new byte[2];
+						System.Array.Copy(bytes, offset,  lengthBytes, 0,  2);
                         offset += 2;
 						if (BitConverter.IsLittleEndian) {
-							_dumy2 = ReverseBytes(_dumy2);
+							lengthBytes = ReverseBytes(lengthBytes);
 						}
-						int slen = BitConverter.ToUInt16(_dumy2,0);
-						byte[] _dumy3 = new byte[slen];
-						System.Array.Copy(bytes, offset,  _dumy3, 0,  slen);
+						int slen = BitConverter.ToUInt16(lengthBytes,0);
+						byte[] listBytes = new byte[slen];
+						System.Array.Copy(bytes, offset,  listBytes, 0,  slen);
                         offset += slen;
 						ArrayList value;
 						value = new ArrayList();
-                        _bb2al(_dumy3,value);
+                        _bb2al(listBytes,value);
 						DATA.Add(value);
 					}
 					break;
 				case 0xD: {
-						byte[] _dumy2 = new byte[2];
-						System.Array.Copy(bytes, offset,  _dumy2, 0,  2);
+						byte[] lengthBytes = new byte[2];
+						System.Array.Copy(bytes, offset,  lengthBytes, 0,  2);
                         offset += 2;
 						if (BitConverter.IsLittleEndian) {
-							_dumy = ReverseBytes(_dumy2);
+							buffer = ReverseBytes(lengthBytes);
 						}
-						int slen = BitConverter.ToUInt16(_dumy2,0);
-						byte[] _dumyo = new byte[slen];
-						System.Array.Copy(bytes, offset,  _dumyo, 0,  slen);
+						int slen = BitConverter.ToUInt16(lengthBytes,0);
+						byte[] tableBytes = new byte[slen];
+						System.Array.Copy(bytes, offset,  tableBytes, 0,  slen);
                         offset += slen;
-                        MemoryStream ms = new MemoryStream(_dumyo);
+                        MemoryStream ms = new MemoryStream(tableBytes);
                         BinaryFormatter bf = new BinaryFormatter();
                         bf.Binder = new HashtableBinder();
                         Hashtable value = (Hashtable)bf.Deserialize(ms);
