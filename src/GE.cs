@@ -98,7 +98,7 @@ public class GE {
 		int size = 0;
 		
 		foreach (var o in al) {
-			byte[] bytes = (byte[]) getBBfromObj(o);
+			byte[] bytes = getBBfromObj(o);
 			size += bytes.Length;
             byteArrays.Add(bytes);
 		}
@@ -272,8 +272,7 @@ public class GE {
                         
                         MemoryStream ms = new MemoryStream();
                         BinaryFormatter bf = new BinaryFormatter();
-                        Hashtable ooo = (Hashtable) ob;
-                        bf.Serialize(ms, ooo);
+                        bf.Serialize(ms, ob);
                         body = ms.GetBuffer();
                         
                         valueOrLength = BitConverter.GetBytes((short) body.Length);
@@ -320,7 +319,7 @@ public class GE {
 						if (BitConverter.IsLittleEndian) {
 							buffer = ReverseBytes(buffer);
 						}
-						bool value = (BitConverter.ToInt16(buffer,0) == (short) 1);
+						bool value = (BitConverter.ToInt16(buffer,0) == 1);
 						DATA.Add(value);
 					}
 					break;
@@ -427,7 +426,7 @@ public class GE {
 						System.Array.Copy(bytes, offset,  lengthBytes, 0,  2);
                         offset += 2;
 						if (BitConverter.IsLittleEndian) {
-							buffer = ReverseBytes(lengthBytes);
+							lengthBytes = ReverseBytes(lengthBytes);
 						}
 						int slen = BitConverter.ToUInt16(lengthBytes,0);
 						byte[] tableBytes = new byte[slen];
