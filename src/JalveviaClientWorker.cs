@@ -10,9 +10,9 @@ public class JalveviaClientWorker {
     private Dictionary<short, COM> ReUseCOM ;
     private bool isChildServer;
 
-    public JalveviaClientWorker(uThoreClient p, int i) {
-        this._parent = p;
-        this.nr = i;
+    public JalveviaClientWorker(uThoreClient parent, int nr) {
+        this._parent = parent;
+        this.nr = nr;
         this._Queue = this._parent._Queue;
         this.isChildServer = this._parent.isChildServer;
         ReUseCOM = new Dictionary<short, COM>();
@@ -62,7 +62,7 @@ public class JalveviaClientWorker {
     }
 
 
-    public void Log(string t) {
-        this._parent.Log("Thread" + this.nr + ": " + t);
+    public void Log(string text) {
+        this._parent.Log("Thread" + this.nr + ": " + text);
     }
 }

@@ -20,7 +20,7 @@ public class uThoreClient
 	private static int _num_threads = 2;
 	public static int ThreadSleeping = 1;
 
-	private Thread oThread;
+	private Thread receiveThread;
 	private bool _isActive = false;
 
 
@@ -29,9 +29,9 @@ public class uThoreClient
 
 	public BlockingCollection<GE> _Queue;
 
-	public uThoreClient(int nt)
+	public uThoreClient(int numThreads)
 	{
-		_num_threads = nt;
+		_num_threads = numThreads;
 
 		this._Queue = new BlockingCollection<GE>(new ConcurrentQueue<GE>());
 
@@ -57,11 +57,11 @@ public class uThoreClient
 			Thread.Sleep(1000);
 		}
 	}
-	public void Connect(String H, int P)
+	public void Connect(String host, int port)
 	{
 		
-        HOST = H;
-		PORT = P;
+        HOST = host;
+		PORT = port;
 
         this.ConnectToServer();
 	}
@@ -110,10 +110,10 @@ public class uThoreClient
 
 			_isActive = true;
 
-			oThread = new Thread(new ThreadStart(ReceiveData));
-			oThread.Start();
+			receiveThread = new Thread(new ThreadStart(ReceiveData));
+			receiveThread.Start();
 
-			while (!oThread.IsAlive);
+			while (!receiveThread.IsAlive);
 
             InitWorkers();
 
@@ -227,12 +227,12 @@ public class uThoreClient
 		// Worker ids run from 1 to _num_threads inclusive.
 		for (int i = 1; i <= _num_threads; i++)
 		{
-			var _JalveviaClientWorker = new JalveviaClientWorker(this,i);
-			var t = new Thread(_JalveviaClientWorker.Proccess);
+			var worker = new JalveviaClientWorker(this,i);
+			var t = new Thread(worker.Proccess);
 			t.Start();
 
 			this._ThreadPool.Add(t);
-			this._JalveviaClientWorkerPool.Add(_JalveviaClientWorker);
+			this._JalveviaClientWorkerPool.Add(worker);
 
 			while (!t.IsAlive) ;
 		}
@@ -263,13 +263,13 @@ public class uThoreClient
 					// are joined in DelegateBB.
 					byte[] buffer = new byte[51200];
 
-					var i = 0;
+					var bytesRead = 0;
 
 
-					i = stream.Read(buffer, 0, buffer.Length);
+					bytesRead = stream.Read(buffer, 0, buffer.Length);
 
-					var data = new byte[i];
-					Array.Copy(buffer, 0, data, 0, i);
+					var data = new byte[bytesRead];
+					Array.Copy(buffer, 0, data, 0, bytesRead);
 
 
 					this.DelegateBB(data);
