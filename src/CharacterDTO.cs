@@ -32,9 +32,9 @@ public struct CharacterDTO
         requirements = "";
         // The id needs at least two parts. For example, "knight_red_01" gives model "knight" and
         // skin "knight_red".
-        string[] s = id.Split(Constants.SEPARATOR);
-        this.modelName = s[0];
-        this.skinName = s[0] + "_" + s[1];
+        string[] idParts = id.Split(Constants.SEPARATOR);
+        this.modelName = idParts[0];
+        this.skinName = idParts[0] + "_" + idParts[1];
         this.variationName = id;
     }
 
@@ -62,9 +62,9 @@ public struct CharacterDTO
         // Element 4 is read only for locked characters; the other statuses may leave it out.
         requirements = charatcerStatus == CharacterStatus.Locked ? (string)arrayList[4] : string.Empty;
 
-        string[] s = id.Split(Constants.SEPARATOR);
-        this.modelName = s[0];
-        this.skinName = s[0] + "_" + s[1];
+        string[] idParts = id.Split(Constants.SEPARATOR);
+        this.modelName = idParts[0];
+        this.skinName = idParts[0] + "_" + idParts[1];
         this.variationName = id;
     }
 

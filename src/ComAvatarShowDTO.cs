@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class ComAvatarShowDTO : IComDTO
 {
-    private StringBuilder s = new StringBuilder();
+    private StringBuilder stringBuilder = new StringBuilder();
     private ArrayList receivedArrayList;
     public string avatarName = string.Empty;
     public List<CharacterDTO> characters = new List<CharacterDTO>();
@@ -35,20 +35,20 @@ public class ComAvatarShowDTO : IComDTO
     /// </summary>
     public ComAvatarShowDTO Clone()
     {
-        ComAvatarShowDTO c = new ComAvatarShowDTO();
-        c.Update(this.receivedArrayList);
-        return c;
+        ComAvatarShowDTO clone = new ComAvatarShowDTO();
+        clone.Update(this.receivedArrayList);
+        return clone;
     }
 
     public override string ToString()
     {
-        s.Clear();
+        stringBuilder.Clear();
         for (int i = 0; i < characters.Count; i++)
         {
-            s.AppendLine(this.characters[i].ToString());
+            stringBuilder.AppendLine(this.characters[i].ToString());
 
         }
 
-        return s.ToString();
+        return stringBuilder.ToString();
     }
 }

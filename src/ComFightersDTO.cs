@@ -7,7 +7,7 @@ using System.Text;
 [System.Serializable]
 public class ComFightersDTO : IComDTO
 {
-    private StringBuilder s = new StringBuilder();
+    private StringBuilder stringBuilder = new StringBuilder();
     public ArrayList[] avatarsInfos;
 
     public void Update(ArrayList arrayList)
@@ -21,11 +21,11 @@ public class ComFightersDTO : IComDTO
 
     public override string ToString()
     {
-        s.Clear();
+        stringBuilder.Clear();
         foreach (ArrayList arrayList in avatarsInfos)
         {
-            s.AppendLine(arrayList?.ToString());
+            stringBuilder.AppendLine(arrayList?.ToString());
         }
-        return s.ToString();
+        return stringBuilder.ToString();
     }
 }

@@ -34,14 +34,14 @@ public class ComMoveDTO : IComDTO
         for (int i = 0; i < size; ++i)
         {
             // Each row: [wid, x, y, z, rotation, state].
-            var r = (ArrayList)arrayList[i];
+            var row = (ArrayList)arrayList[i];
 
-            wid = (int)r[0];
-            x = (float)r[1];
-            y = (float)r[2];
-            z = (float)r[3];
-            rotation = (short)r[4];
-            state = (short)r[5];
+            wid = (int)row[0];
+            x = (float)row[1];
+            y = (float)row[2];
+            z = (float)row[3];
+            rotation = (short)row[4];
+            state = (short)row[5];
 
 
             var positionDTO = positionPool[i];

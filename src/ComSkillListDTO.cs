@@ -18,9 +18,9 @@ public class ComSkillListDTO : IComDTO
         Logger.Log("***********************************************************" + Asset + ", size:" + arrayList.Count);
         for (int i = 1; i < arrayList.Count; ++i)
         {
-            var r = arrayList[i] as ArrayList;
+            var row = arrayList[i] as ArrayList;
 
-            skillsInitData.Add(new SkillInitDTO(i - 1, r));
+            skillsInitData.Add(new SkillInitDTO(i - 1, row));
         }
     }
 }

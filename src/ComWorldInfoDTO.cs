@@ -23,10 +23,10 @@ public class ComWorldInfoDTO : IComDTO
 
         for(int i = 0; i < size; ++i)
         {
-            var r = (ArrayList)arrayList[i];
+            var row = (ArrayList)arrayList[i];
 
             var worldCharacterObjectInfo = worldObjectsPool[i];
-            worldCharacterObjectInfo.SetData(r);
+            worldCharacterObjectInfo.SetData(row);
             worldObjects.Add(worldCharacterObjectInfo);
         }
     }

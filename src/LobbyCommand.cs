@@ -16,9 +16,9 @@ public class LobbyCommand : INetworkCommand
     /// <summary>
     /// The game type stays "" here.
     /// </summary>
-    public LobbyCommand(bool b)
+    public LobbyCommand(bool add)
 	{
-		_Add = b;
+		_Add = add;
 	}
 
 
@@ -29,9 +29,9 @@ public class LobbyCommand : INetworkCommand
     /// </summary>
     public ArrayList ToArrayList()
     {
-        ArrayList a = new ArrayList();
-        a.Add(_Add);
-        a.Add(_GameType);
-        return a;
+        ArrayList list = new ArrayList();
+        list.Add(_Add);
+        list.Add(_GameType);
+        return list;
     }
 }
