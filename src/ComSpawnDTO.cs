@@ -47,8 +47,7 @@ public class ComSpawnDTO : IComDTO
         {
             // Note the order: element 4 is passed first, as a float, and element 3 second, as an
             // ArrayList.
-            var spawnTweenDTO = new SpawnTweenDTO((float)arrayList[4], (ArrayList)arrayList[3]);
-            spawnTween = spawnTweenDTO;
+            spawnTween = new SpawnTweenDTO((float)arrayList[4], (ArrayList)arrayList[3]);
         }
         else
         {
