@@ -303,7 +303,7 @@ public class NetworkObjectsManager : Singleton<NetworkObjectsManager> {
     private INetworkObject GetNetworkAssetObjectFromPool(string assetType)
     {
         Logger.Log("Resources: SpawnAssets/" + assetType);
-        NetworkAsset spawnAsset = Resources.Load<NetworkAsset>("SpawnAssets/" + assetType);
+        NetworkAsset spawnAsset = Resources.Load<NetworkAsset>(Paths.Resources.SpawnAssets + assetType);
         if(spawnAsset == null)
         {
             return null;
