@@ -34,7 +34,7 @@ public struct CharacterDTO
         // skin "knight_red".
         string[] idParts = id.Split(Constants.SEPARATOR);
         this.modelName = idParts[0];
-        this.skinName = idParts[0] + "_" + idParts[1];
+        this.skinName = idParts[0] + Constants.SEPARATOR + idParts[1];
         this.variationName = id;
     }
 
@@ -64,7 +64,7 @@ public struct CharacterDTO
 
         string[] idParts = id.Split(Constants.SEPARATOR);
         this.modelName = idParts[0];
-        this.skinName = idParts[0] + "_" + idParts[1];
+        this.skinName = idParts[0] + Constants.SEPARATOR + idParts[1];
         this.variationName = id;
     }
 
