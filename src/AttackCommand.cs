@@ -35,14 +35,14 @@ public class AttackCommand : INetworkCommand
     /// </summary>
     public override string ToString()
     {
-        var sendMessageToNetwork = new StringBuilder();
+        var stringBuilder = new StringBuilder();
 
         for (int i = 0; i < _attackList.Count; i++)
         {
-            sendMessageToNetwork.Append(_attackList[i]);
-            sendMessageToNetwork.Append("|");
+            stringBuilder.Append(_attackList[i]);
+            stringBuilder.Append("|");
         }
 
-        return sendMessageToNetwork.ToString();
+        return stringBuilder.ToString();
     }
 }
