@@ -300,10 +300,10 @@ public class NetworkObjectsManager : Singleton<NetworkObjectsManager> {
         return null;
     }
 
-    private INetworkObject GetNetworkAssetObjectFromPool(string assetType)
+    private INetworkObject GetNetworkAssetObjectFromPool(string assetName)
     {
-        Logger.Log("Resources: SpawnAssets/" + assetType);
-        NetworkAsset spawnAsset = Resources.Load<NetworkAsset>(Paths.Resources.SpawnAssets + assetType);
+        Logger.Log("Resources: SpawnAssets/" + assetName);
+        NetworkAsset spawnAsset = Resources.Load<NetworkAsset>(Paths.Resources.SpawnAssets + assetName);
         if(spawnAsset == null)
         {
             return null;
