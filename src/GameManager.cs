@@ -26,7 +26,7 @@ public class GameManager : Singleton<GameManager> {
     /// Passed as the connect callback for the world server; it ignores the server type and always
     /// sends the world enter command.
     /// </summary>
-    public static System.Action<ServerType> AST;
+    public static System.Action<ServerType> WorldConnectCallback;
 
     public int targetFrameRate = 30;
    
@@ -78,7 +78,7 @@ public class GameManager : Singleton<GameManager> {
 
         // Assigned here rather than at declaration because the lambda calls an instance method of
         // this object.
-        AST = (serverType) => {
+        WorldConnectCallback = (serverType) => {
             OnConnectedToWorldServer();
         };
 
@@ -295,7 +295,7 @@ public class GameManager : Singleton<GameManager> {
 
         // The world server is connected only after the map scene has loaded and the world canvas
         // has the map data.
-        NetworkClientManager.Instance.ConnectToServer(ServerType.World, worldEnterData.serverSettings, AST);
+        NetworkClientManager.Instance.ConnectToServer(ServerType.World, worldEnterData.serverSettings, WorldConnectCallback);
     }
 
     private void OnConnectedToWorldServer(){
