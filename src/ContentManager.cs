@@ -58,9 +58,9 @@ public class ContentManager : Singleton<ContentManager>, IInitializable
         OnProgressChange += OnProgress;
     }
 
-    private void OnProgress(string assetName, float arg1, int arg2, int arg3)
+    private void OnProgress(string assetName, float percent, int bytesDownloaded, int allBytes)
     {
-        Logger.Log(assetName, arg1, arg2, arg3);
+        Logger.Log(assetName, percent, bytesDownloaded, allBytes);
     }
 
 
