@@ -10,11 +10,11 @@ using Logger = Talteno.Development.SDK.Logger;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Loads bundles through AssetBundleManager and keeps per-asset progress in m_keys for display.
+/// Loads bundles through AssetBundleManager and keeps per-asset progress in m_loadingAssets for display.
 /// </summary>
 public class AssetBundleAssetsLoader : Singleton<AssetBundleAssetsLoader>, IInitializable
 {
-    private Dictionary<string, LoadingAssetData> m_keys = new Dictionary<string, LoadingAssetData>(5);
+    private Dictionary<string, LoadingAssetData> m_loadingAssets = new Dictionary<string, LoadingAssetData>(5);
     private static string m_currentDownloadedAsset = null;
     private bool m_initialized = false;
     private float m_cachedPercent = 0;
@@ -60,12 +60,12 @@ public class AssetBundleAssetsLoader : Singleton<AssetBundleAssetsLoader>, IInit
     /// </summary>
     public void OnProgressDataHandler(string assetName, float percent, int bytesDownloaded, int allBytes)
     {
-        if (!m_keys.ContainsKey(assetName))
+        if (!m_loadingAssets.ContainsKey(assetName))
         {
-            m_keys.Add(assetName, new LoadingAssetData(assetName));
+            m_loadingAssets.Add(assetName, new LoadingAssetData(assetName));
         }
 
-        m_keys[assetName].UpdateData(percent, bytesDownloaded, allBytes);
+        m_loadingAssets[assetName].UpdateData(percent, bytesDownloaded, allBytes);
 
         if (string.IsNullOrEmpty(m_currentDownloadedAsset))
         {
@@ -79,9 +79,9 @@ public class AssetBundleAssetsLoader : Singleton<AssetBundleAssetsLoader>, IInit
     /// </summary>
     public void OnDownloadEndHandler(string assetName)
     {
-        m_keys.Remove(assetName);
+        m_loadingAssets.Remove(assetName);
         if (m_currentDownloadedAsset == assetName)
-            m_currentDownloadedAsset = m_keys.Values.FirstOrDefault()?.asstName;
+            m_currentDownloadedAsset = m_loadingAssets.Values.FirstOrDefault()?.asstName;
     }
 
     private void Update()
@@ -107,7 +107,7 @@ public class AssetBundleAssetsLoader : Singleton<AssetBundleAssetsLoader>, IInit
     }
 
     /// <summary>
-    /// Sends progress to m_keys and removes the entry before the caller's callback runs.
+    /// Sends progress to m_loadingAssets and removes the entry before the caller's callback runs.
     /// </summary>
     public IEnumerator LoadLevel(string mapName, Action onCompleteCallback)
     {
@@ -126,9 +126,9 @@ public class AssetBundleAssetsLoader : Singleton<AssetBundleAssetsLoader>, IInit
     /// </summary>
     public IEnumerator LoadLevel(string mapName, Action onCompleteCallback, Action<float, int, int> onProgressChange)
     {
-        var bytesRemianing = 0;
+        var totalBytes = 0;
 
-        yield return StartCoroutine(AssetBundleManager.FileSize(mapName, (allBytes) => { bytesRemianing = allBytes; }));
+        yield return StartCoroutine(AssetBundleManager.FileSize(mapName, (allBytes) => { totalBytes = allBytes; }));
 
         var request = AssetBundleManager.LoadLevelAsync(mapName, mapName, false);
         if (request == null)
@@ -137,9 +137,9 @@ public class AssetBundleAssetsLoader : Singleton<AssetBundleAssetsLoader>, IInit
         {
             int bytesDownloaded = AssetBundleManager.BytesDownloaded(mapName);
 
-            m_cachedPercent = (float) bytesDownloaded / bytesRemianing;
+            m_cachedPercent = (float) bytesDownloaded / totalBytes;
 
-            onProgressChange?.Invoke(m_cachedPercent, bytesDownloaded, bytesRemianing);
+            onProgressChange?.Invoke(m_cachedPercent, bytesDownloaded, totalBytes);
 
             yield return null;
         }
@@ -169,9 +169,9 @@ public class AssetBundleAssetsLoader : Singleton<AssetBundleAssetsLoader>, IInit
             yield return StartCoroutine(Initialize(null));
         }
 
-        var bytesRemianing = 0;
+        var totalBytes = 0;
 
-        yield return StartCoroutine(AssetBundleManager.FileSize(assetBundleName, (allBytes) => { bytesRemianing = allBytes; }));
+        yield return StartCoroutine(AssetBundleManager.FileSize(assetBundleName, (allBytes) => { totalBytes = allBytes; }));
 
         var request = AssetBundleManager.LoadAssetAsync(assetBundleName, assetName, typeof(T));
 
@@ -184,9 +184,9 @@ public class AssetBundleAssetsLoader : Singleton<AssetBundleAssetsLoader>, IInit
             int bytesDownloaded = AssetBundleManager.BytesDownloaded(assetBundleName);
             bool isDownloaded = AssetBundleManager.IsDownloaded(assetBundleName);
 
-            m_cachedPercent = (float) bytesDownloaded / bytesRemianing;
+            m_cachedPercent = (float) bytesDownloaded / totalBytes;
 
-            onProgressChange?.Invoke(m_cachedPercent, bytesDownloaded, bytesRemianing);
+            onProgressChange?.Invoke(m_cachedPercent, bytesDownloaded, totalBytes);
 
             yield return null;
         }
