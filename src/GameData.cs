@@ -107,13 +107,13 @@ public sealed class GameData : Singleton<GameData>, IInitializable
 
         foreach (Match m in regex.Matches(s))
         {
-            string rs = m.Value;
+            string placeholder = m.Value;
             string id = m.Groups[1].Value;
 
-            string t = languageData.GetTextValue(id);
+            string text = languageData.GetTextValue(id);
 
 
-            s = s.Replace(rs, t);
+            s = s.Replace(placeholder, text);
         }
 
         return s;
@@ -128,20 +128,20 @@ public sealed class GameData : Singleton<GameData>, IInitializable
     /// Fills each {key} placeholder from the hashtable. Placeholders with no matching entry, or
     /// whose entry is null, are left as they are.
     /// </summary>
-    public static string Parse(Hashtable h, string s)
+    public static string Parse(Hashtable values, string s)
     {
         Regex regex = new Regex(@"{([a-zA-Z0-9_]*)}");
 
         foreach (Match m in regex.Matches(s))
         {
-            string rs = m.Value;
+            string placeholder = m.Value;
             string id = m.Groups[1].Value;
 
-            string t = h[id] != null ? h[id].ToString() : null;
+            string text = values[id] != null ? values[id].ToString() : null;
 
-            if (t != null)
+            if (text != null)
             {
-                s = s.Replace(rs, t);
+                s = s.Replace(placeholder, text);
             }
         }
 
