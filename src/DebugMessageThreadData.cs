@@ -39,14 +39,14 @@ public class DebugMessageThreadData
 		
 		// Integer division plus one: 30 threads gives 30/7+1 = 5 pages.
 		int pagesCount = (m_threads.Count / threadsPerPage) + 1;
-		int require_min = (page - 1) * threadsPerPage;
-		int require_max = (require_min + threadsPerPage) > m_threads.Count ? m_threads.Count % threadsPerPage : threadsPerPage;
+		int firstIndex = (page - 1) * threadsPerPage;
+		int count = (firstIndex + threadsPerPage) > m_threads.Count ? m_threads.Count % threadsPerPage : threadsPerPage;
 
-		ArrayList r = new ArrayList();
-		r.Add(pagesCount);
-		r.Add(page);
-		r.Add(m_threads.GetRange(require_min, require_max));
-		return r;
+		ArrayList result = new ArrayList();
+		result.Add(pagesCount);
+		result.Add(page);
+		result.Add(m_threads.GetRange(firstIndex, count));
+		return result;
 	}
 
 	/// <summary>
@@ -81,14 +81,14 @@ public class DebugMessageThreadData
 		
         List<MessageDTO> list = m_threadsMessagesDict[id];
         int pagesCount = (list.Count / messagesPerPage) + 1;
-        int require_min = (page - 1) * messagesPerPage;
-        int require_max = (require_min + messagesPerPage) > list.Count ? list.Count % messagesPerPage : messagesPerPage;
+        int firstIndex = (page - 1) * messagesPerPage;
+        int count = (firstIndex + messagesPerPage) > list.Count ? list.Count % messagesPerPage : messagesPerPage;
 
-        ArrayList r = new ArrayList();
-        r.Add(pagesCount);
-        r.Add(page);
-        r.Add(list.GetRange(require_min, require_max));
-        return r;
+        ArrayList result = new ArrayList();
+        result.Add(pagesCount);
+        result.Add(page);
+        result.Add(list.GetRange(firstIndex, count));
+        return result;
     }
 
     /// <summary>
