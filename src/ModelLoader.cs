@@ -44,7 +44,7 @@ public class ModelLoader : MonoBehaviour
 
     static IEnumerator LoadAssetAndAttachAnimator(CharacterDTO character, System.Action<GameObject> callBackOnComplete)
     {
-        string modelName = "av_" + character.modelName.ToLower();
+        string bundleName = "av_" + character.modelName.ToLower();
 
         AnimatorOverrideController animatorOverride = null;
         Logger.Log(character.modelName);
@@ -62,25 +62,25 @@ public class ModelLoader : MonoBehaviour
                 m_animatorOverrides.Add(character.modelName, animatorOverride);
             }
         }
-        GameObject charcter = null;
+        GameObject characterModel = null;
         if (m_charactersDictionary.ContainsKey(character.id))
         {
-            charcter = m_charactersDictionary[character.id];
+            characterModel = m_charactersDictionary[character.id];
         }
         else
         {
-            charcter = AssetManager.getAsset(modelName, character.id);
+            characterModel = AssetManager.getAsset(bundleName, character.id);
             // The controller is set on the cached asset itself, so every later instance of this id
             // shares it.
-            charcter.GetComponent<Animator>().runtimeAnimatorController = animatorOverride;
+            characterModel.GetComponent<Animator>().runtimeAnimatorController = animatorOverride;
             if (!m_charactersDictionary.ContainsKey(character.id))
             {
-                m_charactersDictionary.Add(character.id, charcter);
+                m_charactersDictionary.Add(character.id, characterModel);
             }
         }
 
         // The callback runs synchronously within the coroutine's first step, before the yield.
-        if (callBackOnComplete != null) callBackOnComplete(charcter);
+        if (callBackOnComplete != null) callBackOnComplete(characterModel);
         yield return true;
     }
 }
