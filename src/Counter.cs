@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The counter widget of InGameBar; the code only holds a reference to it.
+/// The counter widget of InGameBar.
 /// </summary>
 public class Counter : MonoBehaviour
 {
