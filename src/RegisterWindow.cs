@@ -24,7 +24,7 @@ public class RegisterWindow : UICredentialsWindow {
 
     private FixedElementsScrollView _fixedScrollView;
     private List<CountryChooseComponent> _countries = new List<CountryChooseComponent>();
-    private CountryDTO _selectedCountryComponent;
+    private CountryDTO _selectedCountry;
     private Action<ComRegisterDTO> _onRegisterSuccess;
     private Action<string> _onRegisterError;
 
@@ -84,7 +84,7 @@ public class RegisterWindow : UICredentialsWindow {
     /// Exactly one component stays selected. The DTO is stored apart from the component list.
     /// </summary>
     private void SelectCountry(CountryChooseComponent countryComponent) {
-        _selectedCountryComponent = countryComponent.countryDTO;
+        _selectedCountry = countryComponent.countryDTO;
         for (int i = 0; i < _countries.Count; i++) {
             if (_countries[i] == countryComponent) {
                 _countries[i].selected = true;
@@ -110,7 +110,7 @@ public class RegisterWindow : UICredentialsWindow {
     public void Register() {
         if ((passwordInput.text == confirmPasswordInput.text)) {
             alarmLogText.text = "";
-            RegistrationRequest?.Invoke(nickInput.text, emailInput.text, passwordInput.text, _selectedCountryComponent);
+            RegistrationRequest?.Invoke(nickInput.text, emailInput.text, passwordInput.text, _selectedCountry);
         }
         else {
             alarmLogText.text = GameData.languageData.GetTextValue("ErrorPasswordsDoesNotMatch");
