@@ -27,10 +27,10 @@ public class WIN<T> : UIOpenableElement where T : UIOpenableElement
         }
     }
 
-    public void ShowLoading(bool s)
+    public void ShowLoading(bool show)
     {
         if (Loading == null) return;
-        Loading.gameObject.SetActive(s);
+        Loading.gameObject.SetActive(show);
     }
 
 
@@ -70,9 +70,9 @@ public class WIN<T> : UIOpenableElement where T : UIOpenableElement
 
 
 
-    public string TranslateIT(string k)
+    public string TranslateIT(string key)
     {
-        return GameData.TranslateIT(k);
+        return GameData.TranslateIT(key);
     }
 
 
@@ -87,14 +87,14 @@ public class WIN<T> : UIOpenableElement where T : UIOpenableElement
         FillData(transform, data);
     }
 
-    protected void FillData(Transform a, Hashtable data)
+    protected void FillData(Transform root, Hashtable data)
     {
-        TextMeshProUGUI[] tmps = a.GetComponentsInChildren<TextMeshProUGUI>();
-        foreach (TextMeshProUGUI hr in tmps)
+        TextMeshProUGUI[] tmps = root.GetComponentsInChildren<TextMeshProUGUI>();
+        foreach (TextMeshProUGUI text in tmps)
         {
-            if (data.ContainsKey(hr.name))
+            if (data.ContainsKey(text.name))
             {
-                hr.text = data[hr.name].ToString();
+                text.text = data[text.name].ToString();
             }
         }
     }

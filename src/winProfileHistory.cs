@@ -34,13 +34,13 @@ public class winProfileHistory : WIN<winProfileHistory>
     public void SetFrom(ArrayList D)
     {
         CleanContent();
-        foreach (Hashtable e in D)
+        foreach (Hashtable row in D)
         {
-            e["Map"] = TranslateIT("MapName_" + e["Map"].ToString());
-            var T = Instantiate(ItemPrefab, Content);
-            FillData(T.transform, e);
-            T.Set(e);
-            T.gameObject.SetActive(true);
+            row["Map"] = TranslateIT("MapName_" + row["Map"].ToString());
+            var item = Instantiate(ItemPrefab, Content);
+            FillData(item.transform, row);
+            item.Set(row);
+            item.gameObject.SetActive(true);
         }
         ShowLoading(false);
     }

@@ -64,20 +64,20 @@ public class winProfileRanking : WIN<winProfileRanking>
     {
         CleanContent();
 
-        ArrayList Param = (ArrayList)D[0];
+        ArrayList header = (ArrayList)D[0];
 
-        string FST = (string)Param[0];
-        string SND = (string)Param[1];
-        int TTN = (int)Param[2];
-        int MyPos = (int)Param[3];
-        int MyScore = (int)Param[4];
-        string MyName = (string)Param[5];
-        int MyUid = (int)Param[6];
+        string rankingType = (string)header[0];
+        string countryName = (string)header[1];
+        int secondsToNextUpdate = (int)header[2];
+        int MyPos = (int)header[3];
+        int MyScore = (int)header[4];
+        string MyName = (string)header[5];
+        int MyUid = (int)header[6];
 
-        LocalButton.setText(TranslateIT("RankingLocal") + "(" + SND + ")");
+        LocalButton.setText(TranslateIT("RankingLocal") + "(" + countryName + ")");
 
-        GlobalButton.selected = FST == "Global";
-        LocalButton.selected = FST == "Local";
+        GlobalButton.selected = rankingType == "Global";
+        LocalButton.selected = rankingType == "Local";
 
         
 
@@ -85,23 +85,23 @@ public class winProfileRanking : WIN<winProfileRanking>
             Player.Set(MyPos, MyScore, MyName,MyUid);
 
         if (TimeToNextUpdate != null)
-            TimeToNextUpdate.set(TTN);
+            TimeToNextUpdate.set(secondsToNextUpdate);
 
         
         for (int i = 1; i < D.Count; i++)
         {
 
-            ArrayList d = (ArrayList)D[i];
-            int Pos = (int)d[0];
-            int UID = (int)d[1];
-            string NAME = (string)d[2];
-            int SCORE = (int)d[3];
+            ArrayList row = (ArrayList)D[i];
+            int Pos = (int)row[0];
+            int UID = (int)row[1];
+            string NAME = (string)row[2];
+            int SCORE = (int)row[3];
 
             bool IsMe = GameData.isMyUID(UID);
 
-            var T = Instantiate(ItemPrefab, Content);
-            T.Set(Pos, SCORE, NAME, UID);
-            T.gameObject.SetActive(true);
+            var item = Instantiate(ItemPrefab, Content);
+            item.Set(Pos, SCORE, NAME, UID);
+            item.gameObject.SetActive(true);
 
         }
 
@@ -110,40 +110,40 @@ public class winProfileRanking : WIN<winProfileRanking>
 
     }
 
-    void Send(string T)
+    void Send(string rankingType)
     {
         CleanContent();
         ShowLoading(true);
-        lastSend = T;
-        mServer.Send("ProfileRanking", T, null, null, null);
+        lastSend = rankingType;
+        mServer.Send("ProfileRanking", rankingType, null, null, null);
     }
 
     public void FillTest()
     {
         for (int i = 0; i < 10; i++)
         {
-            int P = i + 1;
-            bool IsMe = P == 3;
+            int place = i + 1;
+            bool IsMe = place == 3;
 
-            var T = Instantiate(ItemPrefab, Content);
-            T.Name.text = "GenName" + P;
-            T.Position.text = P + ".";
+            var item = Instantiate(ItemPrefab, Content);
+            item.Name.text = "GenName" + place;
+            item.Position.text = place + ".";
 
-            foreach (Transform t in T.isMe)
+            foreach (Transform t in item.isMe)
             {
                 t.gameObject.SetActive(IsMe);
             }
-            if (T.PlaceColors.Length >= P)
+            if (item.PlaceColors.Length >= place)
             {
-                T.PlaceIcon.color = T.PlaceColors[i];
-                T.Position.color = T.PlaceColors[i];
+                item.PlaceIcon.color = item.PlaceColors[i];
+                item.Position.color = item.PlaceColors[i];
             }
             else
             {
-                T.PlaceIcon.gameObject.SetActive(false);
+                item.PlaceIcon.gameObject.SetActive(false);
             }
 
-            T.gameObject.SetActive(true);
+            item.gameObject.SetActive(true);
 
         }
     }

@@ -43,18 +43,18 @@ public class winProfileStats : WIN<winProfileStats>
 
         CleanContent();
 
-        Hashtable B = (Hashtable)D[0];
-        string index = "Images/Characters/Icon" + B["Favourite"];
-        Utils.LoadImageFromResources(Icon, index);
+        Hashtable player = (Hashtable)D[0];
+        string iconPath = "Images/Characters/Icon" + player["Favourite"];
+        Utils.LoadImageFromResources(Icon, iconPath);
 
-        B["Favourite"] = TranslateIT("AvatarName_" + B["Favourite"]);
+        player["Favourite"] = TranslateIT("AvatarName_" + player["Favourite"]);
 
-        FillData(B);
+        FillData(player);
 
-        Hashtable C = (Hashtable)D[1];
-        C["play_time"] = Utils.PlayTime((int)C["play_time"]);
+        Hashtable totals = (Hashtable)D[1];
+        totals["play_time"] = Utils.PlayTime((int)totals["play_time"]);
 
-        FillData(C);
+        FillData(totals);
 
         ShowLoading(false);
 
@@ -63,12 +63,12 @@ public class winProfileStats : WIN<winProfileStats>
     protected void FillData(Hashtable data)
     {
         TextMeshProUGUI[] tmps = GetComponentsInChildren<TextMeshProUGUI>();
-        foreach (TextMeshProUGUI hr in tmps)
+        foreach (TextMeshProUGUI text in tmps)
         {
-            if (data.ContainsKey(hr.name))
+            if (data.ContainsKey(text.name))
             {
-                Logger.Log(hr.name + ": " + data[hr.name]);
-                hr.text = data[hr.name].ToString();
+                Logger.Log(text.name + ": " + data[text.name]);
+                text.text = data[text.name].ToString();
             }
         }
     }
