@@ -50,33 +50,33 @@ public class winShopSets : WIN<winShopSets>
 
         ShopButtons = new Dictionary<string, SetShopButton>();
 
-        int T = (int)D[0];
-        Logger.Log("Time to monday: " + T);
+        int secondsToMonday = (int)D[0];
+        Logger.Log("Time to monday: " + secondsToMonday);
         if (TimeLeft != null)
-            TimeLeft.set(T);
+            TimeLeft.set(secondsToMonday);
 
 
 
         for (int i = 1; i < D.Count; i++)
         {
 
-            ArrayList d = (ArrayList)D[i];
-            string IID = (string)d[0];
-            int COST = (int)d[1];
-            ArrayList COLORS = (ArrayList)d[2];
+            ArrayList row = (ArrayList)D[i];
+            string IID = (string)row[0];
+            int COST = (int)row[1];
+            ArrayList COLORS = (ArrayList)row[2];
 
-            var T2 = Instantiate(ItemPrefab, Content);
+            var button = Instantiate(ItemPrefab, Content);
 
-            T2.set(IID, Utils.i2s(COST) + TokenTag, "");
-            T2.SetIcon("Characters/" + IID);
-            T2.int1 = COST;
-            T2.setColors(COLORS);
-            T2.OnBuy += OnBuy;
-            T2.Available(COST>0);
+            button.set(IID, Utils.i2s(COST) + TokenTag, "");
+            button.SetIcon("Characters/" + IID);
+            button.int1 = COST;
+            button.setColors(COLORS);
+            button.OnBuy += OnBuy;
+            button.Available(COST>0);
 
-            T2.gameObject.SetActive(true);
+            button.gameObject.SetActive(true);
 
-            ShopButtons.Add(IID, T2);
+            ShopButtons.Add(IID, button);
 
 
         }
@@ -89,13 +89,13 @@ public class winShopSets : WIN<winShopSets>
     {
         Logger.Log("TryBuyItem: " + ItemID);
 
-        SetShopButton I;
-        if (!ShopButtons.TryGetValue(ItemID, out I))
+        SetShopButton button;
+        if (!ShopButtons.TryGetValue(ItemID, out button))
         {
             return;
         }
 
-        if (I.int1 > GameData.Currency.tokens)
+        if (button.int1 > GameData.Currency.tokens)
         {
             PopupManager.YouDontHaveEnoughTokens();
             return;
@@ -105,8 +105,8 @@ public class winShopSets : WIN<winShopSets>
 
         PopupManager.YesNo(
             TranslateIT("ShopDoYouWantToBuyThisSet")
-            .Replace("{Name}", I.getName())
-            .Replace("{Price}", I.getPrice()), tryBuy);
+            .Replace("{Name}", button.getName())
+            .Replace("{Price}", button.getPrice()), tryBuy);
 
         
     }

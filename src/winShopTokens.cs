@@ -63,10 +63,10 @@ public class winShopTokens : WIN<winShopTokens>, IStoreListener
 
         foreach(object t in D)
         {
-            TokensItem I = TokensItem.get((ArrayList)t);
-            TokensItems.Add(I.ItemID, I);
+            TokensItem item = TokensItem.get((ArrayList)t);
+            TokensItems.Add(item.ItemID, item);
 
-            builder.AddProduct(I.ItemID, (ProductType)I.ProductType);
+            builder.AddProduct(item.ItemID, (ProductType)item.ProductType);
         }
 
         UnityPurchasing.Initialize(this, builder);
@@ -120,16 +120,16 @@ public class winShopTokens : WIN<winShopTokens>, IStoreListener
                 string ItemID = product.definition.id;
 
 
-                TokensItem TI;
-                if (!TokensItems.TryGetValue(ItemID, out TI)) return;
+                TokensItem item;
+                if (!TokensItems.TryGetValue(ItemID, out item)) return;
 
-                var b = Instantiate(TokensItemPrefab, Content);
-                b.set(TI.ItemID, price, Utils.i2s(TI.Tokeny));
-                b.OnBuy += OnBuy;
-                b.gameObject.SetActive(true);
+                var button = Instantiate(TokensItemPrefab, Content);
+                button.set(item.ItemID, price, Utils.i2s(item.Tokeny));
+                button.OnBuy += OnBuy;
+                button.gameObject.SetActive(true);
 
                 // adding the item to ShopButtons, so the return can chanche the ui status
-                ShopButtons.Add(TI.ItemID, b);
+                ShopButtons.Add(item.ItemID, button);
 
 
             }
@@ -148,10 +148,10 @@ public class winShopTokens : WIN<winShopTokens>, IStoreListener
         // get the item name for the popup text
         string ItemNAME = "";
 
-        ShopButton TI;
-        if (WIN<winShopTokens>.Instance.ShopButtons.TryGetValue(ItemID, out TI))
+        ShopButton button;
+        if (WIN<winShopTokens>.Instance.ShopButtons.TryGetValue(ItemID, out button))
         {
-            ItemNAME = TI.Name.text;
+            ItemNAME = button.Name.text;
         }
 
         PopupManager.Info(GameData.TranslateIT(ItemNAME == "" ? "ShopError" : "ShopItemBuyedError").Replace("{ItemName}", ItemNAME));
@@ -256,10 +256,10 @@ public class winShopTokens : WIN<winShopTokens>, IStoreListener
             // get the item name for the popup text
             string ItemNAME = "";
 
-            ShopButton TI;
-            if (WIN<winShopTokens>.Instance.ShopButtons.TryGetValue(ItemID, out TI))
+            ShopButton button;
+            if (WIN<winShopTokens>.Instance.ShopButtons.TryGetValue(ItemID, out button))
             {
-                ItemNAME = TI.Name.text;
+                ItemNAME = button.Name.text;
             }
 
             PopupManager.Info(GameData.TranslateIT(Status ? "ShopItemBuyedOK" : "ShopItemBuyedError").Replace("{ItemName}", ItemNAME));
