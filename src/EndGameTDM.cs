@@ -26,17 +26,17 @@ public class EndGameTDM : MonoBehaviour
 
         
 
-        ArrayList Points = (ArrayList)D[0];
-        ArrayList Points2 = (ArrayList)D[1];
+        ArrayList team1 = (ArrayList)D[0];
+        ArrayList team2 = (ArrayList)D[1];
 
-        int P1 = (int)Points[0];
-        int P2 = (int)Points2[0];
+        int P1 = (int)team1[0];
+        int P2 = (int)team2[0];
 
         Point1.text = P1.ToString();
         Point2.text = P2.ToString();
         
-        Side1.SetFromArray((ArrayList)Points[1], false);
-        Side2.SetFromArray((ArrayList)Points2[1], false);
+        Side1.SetFromArray((ArrayList)team1[1], false);
+        Side2.SetFromArray((ArrayList)team2[1], false);
 
         string RESULT = "Draw";
         Color32 COLOR = GameData.isMyTeam(1) ? MatchHeader._this.TDM_Color_Red : MatchHeader._this.TDM_Color_Blue;

@@ -76,8 +76,8 @@ public class LoadingIndicator : MonoBehaviour {
     /// <summary>
     /// 512 bytes in 0.5 s gives 0.5 KB / 0.5 = 1 KB/s.
     /// </summary>
-    private void CalculteDownloadSpeed(float deltatime, float currentDownloadedBytres) {
-        var downloadDelta = ByteSizeLib.ByteSize.FromBytes(currentDownloadedBytres);
+    private void CalculteDownloadSpeed(float deltatime, float bytesSinceLastSample) {
+        var downloadDelta = ByteSizeLib.ByteSize.FromBytes(bytesSinceLastSample);
         averagespeed.AddData((float) (downloadDelta.KiloBytes / deltatime));
     }
 }

@@ -61,18 +61,18 @@ public class UISizeAndPosAnimator : MonoBehaviour
     public void SetSizeFromTransform(Vector2 size, System.Action OnComplete = null, bool immidiate = false){
         // If the target is relatively wider than the initial aspect, height limits the fit;
         // otherwise width does.
-        var c = CalculateSize(size.x/size.y > aspectRatio,initialSize,size);
+        var fittedSize = CalculateSize(size.x/size.y > aspectRatio,initialSize,size);
        
         // Uniform factor applied to every axis. Example: initial 200x100, target 300x300 is not
-        // wider, c is 300x150, r is 1.5.
-        var r = c.x/initialSize.x;
+        // wider, fittedSize is 300x150, scale is 1.5.
+        var scale = fittedSize.x/initialSize.x;
 
         if(immidiate){
-            rectTransform.localScale = new Vector3(r,r,r);
+            rectTransform.localScale = new Vector3(scale,scale,scale);
             OnComplete?.Invoke();
         }
         else
-            rectTransform.DOScale(r,0.3f).SetEase(Ease.InOutExpo).OnComplete(()=>{
+            rectTransform.DOScale(scale,0.3f).SetEase(Ease.InOutExpo).OnComplete(()=>{
                 OnComplete?.Invoke();    
             });
     }

@@ -47,11 +47,11 @@ public class WorldCanvas : Singleton<WorldCanvas>
         EndGameHide(true);
     }
 
-    public static void EndGameHide(bool b = false)
+    public static void EndGameHide(bool visible = false)
     {
         foreach (Transform t in Instance.EndGameHides)
         {
-            t.gameObject.SetActive(b);
+            t.gameObject.SetActive(visible);
         }
     }
 
