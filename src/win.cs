@@ -78,7 +78,7 @@ public class WIN<T> : UIOpenableElement where T : UIOpenableElement
 
     public void Popup(string msg)
     {
-        PopupManager.Info(msg); ;
+        PopupManager.Info(msg);
     }
 
 

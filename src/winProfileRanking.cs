@@ -97,8 +97,6 @@ public class winProfileRanking : WIN<winProfileRanking>
             string NAME = (string)row[2];
             int SCORE = (int)row[3];
 
-            bool IsMe = GameData.isMyUID(UID);
-
             var item = Instantiate(ItemPrefab, Content);
             item.Set(Pos, SCORE, NAME, UID);
             item.gameObject.SetActive(true);

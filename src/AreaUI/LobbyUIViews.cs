@@ -46,10 +46,9 @@ namespace AreaUI
             _instance = this;
             foreach (View view in views)
             {
-                View v = view;
-                if (v.menuButton != null)
+                if (view.menuButton != null)
                 {
-                    v.menuButton.onClick.AddListener(() => OpenView(v.section));
+                    view.menuButton.onClick.AddListener(() => OpenView(view.section));
                 }
             }
         }
