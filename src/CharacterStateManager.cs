@@ -118,9 +118,9 @@ public class CharacterStateManager : MonoBehaviour
                 }
                 if (mat.HasProperty(ShaderID._ShadowColor))
                 {
-                    var dAlpha = 0.6f;
-                    var aAlpha = 0f;
-                    StartCoroutine(Animate_Mat_Alpha(mat, ShaderID._ShadowColor, 3, 1f, dAlpha, aAlpha));
+                    var startAlpha = 0.6f;
+                    var stopAlpha = 0f;
+                    StartCoroutine(Animate_Mat_Alpha(mat, ShaderID._ShadowColor, 3, 1f, startAlpha, stopAlpha));
                     isColoredRenderer = true;
                 }
             }
@@ -229,9 +229,9 @@ public class CharacterStateManager : MonoBehaviour
                 }
                 if (mat.HasProperty(ShaderID._ShadowColor))
                 {
-                    var dAlpha = 0f;
-                    var aAlpha = 0.6f;
-                    StartCoroutine(Animate_Mat_Alpha(mat, ShaderID._ShadowColor, 0, 1f, dAlpha, aAlpha));
+                    var startAlpha = 0f;
+                    var stopAlpha = 0.6f;
+                    StartCoroutine(Animate_Mat_Alpha(mat, ShaderID._ShadowColor, 0, 1f, startAlpha, stopAlpha));
                 }
             }
         }
@@ -260,9 +260,9 @@ public class CharacterStateManager : MonoBehaviour
                 }
                 if (mat.HasProperty(ShaderID._ShadowColor))
                 {
-                    var dAlpha = 0f;
-                    var aAlpha = 0.6f;
-                    StartCoroutine(Animate_Mat_Alpha(mat, ShaderID._ShadowColor, 0, 1f, dAlpha, aAlpha));
+                    var startAlpha = 0f;
+                    var stopAlpha = 0.6f;
+                    StartCoroutine(Animate_Mat_Alpha(mat, ShaderID._ShadowColor, 0, 1f, startAlpha, stopAlpha));
                 }
             }
         }
@@ -369,10 +369,10 @@ public class CharacterStateManager : MonoBehaviour
     }
 
     /// <summary>
-    /// t runs from aValue to dValue at 1/aTime per second. Rim alpha and dissolve head toward -0.1
+    /// t runs from start to stop at 1/time per second. Rim alpha and dissolve head toward -0.1
     /// so they are fully clear before the end, and shadow alpha heads toward 0.6.
     /// </summary>
-    IEnumerator Animate(Material mat, float aValue, float dValue, float aTime)
+    IEnumerator Animate(Material mat, float start, float stop, float time)
     {
         if (mat.HasProperty(ShaderID._RimColor))
         {
@@ -382,8 +382,8 @@ public class CharacterStateManager : MonoBehaviour
             var currentDissolve = mat.GetFloat(ShaderID._DissolveAmount);
             var ocol = mat.GetColor(ShaderID._OutlineColor);
             ocol.a = 1f;
-            var t = aValue;
-            while (t < dValue)
+            var t = start;
+            while (t < stop)
             {
 
                 col.a = Mathf.Lerp(alpha, -0.1f, t);
@@ -392,20 +392,20 @@ public class CharacterStateManager : MonoBehaviour
                 mat.SetFloat(ShaderID._DissolveAmount, Mathf.Lerp(currentDissolve, -0.1f, t));
 
                 yield return null;
-                t += Time.deltaTime / aTime;
+                t += Time.deltaTime / time;
             }
         }
         else if (mat.HasProperty(ShaderID._ShadowColor))
         {
-            var ocol = mat.GetColor(ShaderID._ShadowColor);
-            var currentDissolve = ocol.a;
-            var alpha = aValue;
-            while (alpha < dValue)
+            var col = mat.GetColor(ShaderID._ShadowColor);
+            var alpha = col.a;
+            var t = start;
+            while (t < stop)
             {
-                ocol.a = Mathf.Lerp(currentDissolve, 0.6f, alpha);
-                mat.SetColor(ShaderID._ShadowColor, ocol);
+                col.a = Mathf.Lerp(alpha, 0.6f, t);
+                mat.SetColor(ShaderID._ShadowColor, col);
                 yield return null;
-                alpha += Time.deltaTime / aTime;
+                t += Time.deltaTime / time;
             }
         }
     }
