@@ -281,7 +281,7 @@ public class CharacterStateManager : MonoBehaviour
         cached_position.y += 1.2f;
         cached_position += (Camera.main.transform.position - transform.position).normalized * 2;
 
-        FXManager.Spawn(networkObject.chFighter.getFSA().InvisibleEnter, cached_position, Quaternion.identity);
+        FXManager.Spawn(networkObject.chFighter.getStateFX().InvisibleEnter, cached_position, Quaternion.identity);
 
         for (int i = 0; i < networkObject.renderers.Length; ++i)
         {
@@ -327,7 +327,7 @@ public class CharacterStateManager : MonoBehaviour
         cached_position.y += 1.2f;
         cached_position += (Camera.main.transform.position - transform.position).normalized * 2;
 
-        var FX_InvisibleExit = networkObject.chFighter.getFSA().InvisibleExit;
+        var FX_InvisibleExit = networkObject.chFighter.getStateFX().InvisibleExit;
         if (FX_InvisibleExit != null)
         {
             FXManager.Spawn(FX_InvisibleExit, cached_position, Quaternion.identity);

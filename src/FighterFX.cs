@@ -35,7 +35,7 @@ public class FighterFX : MonoBehaviour
         return null;
     }
 
-    public FighterStateFX getFSA()
+    public FighterStateFX getStateFX()
     {
         return stateEffects;
     }
