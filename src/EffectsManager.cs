@@ -108,6 +108,6 @@ public class EffectsManager : MonoBehaviour {
         otherPlayer.selectionTelegraph.targetTransfrom = otherPlayer.transform;
         // Float division gives a fraction. Count 2 of max 4 gives 0.5. A max_count of 0 gives
         // infinity or NaN, not an exception.
-        otherPlayer.selectionTelegraph.progress = (float) effect.count / (float) effect.max_count;
+        otherPlayer.selectionTelegraph.progress = (float) effect.count / effect.max_count;
     }
 }

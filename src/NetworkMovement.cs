@@ -64,13 +64,10 @@ public class NetworkMovement : Movement
         m_cachedRotation.y = rotation.y;
 
             // check angle diference
-        Vector3 eatmp = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z);
-        eatmp.y = rotation.y;
-
         float tweenTime = rotationTweenDuration;
 
         // Turns over 90 degrees snap at once so large reversals do not visibly spin.
-        if (Mathf.Abs(Mathf.DeltaAngle(transform.rotation.eulerAngles.y, eatmp.y)) > 90)
+        if (Mathf.Abs(Mathf.DeltaAngle(transform.rotation.eulerAngles.y, rotation.y)) > 90)
         {
             tweenTime = 0;
         }
