@@ -129,9 +129,9 @@ public class AnimationProxy : MonoBehaviour
         SetTrigger(AnimationParamsID.runAnimation);
         currentAnimation = animationID;
 
-        var ani = AnimationParamsID.GetAnimationType(animationID);
+        var animationType = AnimationParamsID.GetAnimationType(animationID);
         // Punch and hit animations keep fight mode on for 5 s before it fades out.
-        if (ani == AnimationParamsID.AnimationType.Punch || ani == AnimationParamsID.AnimationType.Hit)
+        if (animationType == AnimationParamsID.AnimationType.Punch || animationType == AnimationParamsID.AnimationType.Hit)
         {
             SwitchFightState(true, 5f);
         }
@@ -234,11 +234,11 @@ public class AnimationProxy : MonoBehaviour
         OnRunFX02?.Invoke(currentAnimation);
     }
 
-    public void ShootFX(int num)
+    public void ShootFX(int hand)
     {
-        Logger.Log("ShootFX", num);
+        Logger.Log("ShootFX", hand);
         // Values other than 1, 2 or 3 pass through the cast unchecked.
-        OnShootFX?.Invoke((ShootingHand)num);
+        OnShootFX?.Invoke((ShootingHand)hand);
     }
 
     Tweener tempSmoothMotion;

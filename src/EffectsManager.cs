@@ -29,9 +29,9 @@ public class EffectsManager : MonoBehaviour {
     }
 
     private void ClearAll() {
-        PlayerEffect[] phMenus = GetComponentsInChildren<PlayerEffect>();
-        foreach (PlayerEffect phMenu in phMenus) {
-            Destroy(phMenu.gameObject);
+        PlayerEffect[] playerEffects = GetComponentsInChildren<PlayerEffect>();
+        foreach (PlayerEffect playerEffect in playerEffects) {
+            Destroy(playerEffect.gameObject);
         }
     }
 

@@ -5,7 +5,7 @@ public class LerpStrategy : INetworkMovementStrategy
     Transform m_transform;
 
     Vector3 m_latestCorrectPos;
-    Vector3 m_latestV3Pos;
+    Vector3 m_lerpStartPos;
 
     float m_fraction;
     float m_currentReceivedTime;
@@ -26,7 +26,7 @@ public class LerpStrategy : INetworkMovementStrategy
         }
 
         m_latestCorrectPos = position;
-        m_latestV3Pos = m_transform.position;
+        m_lerpStartPos = m_transform.position;
         CalculateAverageTime();
         m_fraction = 0;
     }
@@ -49,6 +49,6 @@ public class LerpStrategy : INetworkMovementStrategy
         // Fraction reaches 1 after one average interval, e.g. 0.1 s packets at 60 fps take 6
         // frames. Lerp clamps, so it holds at the target after that.
         m_fraction = m_fraction + Time.deltaTime / m_average.average;
-        m_transform.position = Vector3.Lerp(m_latestV3Pos, m_latestCorrectPos, m_fraction);
+        m_transform.position = Vector3.Lerp(m_lerpStartPos, m_latestCorrectPos, m_fraction);
     }
 }

@@ -35,22 +35,22 @@ public struct PunchData
             default:
                 break;
         }
-        float wierdOffset = 0.25f;
+        float directionOffset = 0.25f;
         switch (punchFromDirection)
         {
             case PunchFromDirection.Left:
-                punchPosition.x += -wierdOffset;
+                punchPosition.x += -directionOffset;
                 break;
 
             case PunchFromDirection.Right:
-                punchPosition.x += wierdOffset;
+                punchPosition.x += directionOffset;
                 break;
             case PunchFromDirection.Bottom:
-                punchPosition.y += -wierdOffset;
+                punchPosition.y += -directionOffset;
                 break;
 
             case PunchFromDirection.Top:
-                punchPosition.y += wierdOffset;
+                punchPosition.y += directionOffset;
                 break;
             default:
                 break;

@@ -6,7 +6,7 @@ public class TrailEffectHandler : MonoBehaviour {
 	
     private TrailEffect[] m_trailEffects;
 
-	private TrailData td;
+	private TrailData trailData;
 
 	private void Start()
     {
@@ -25,10 +25,10 @@ public class TrailEffectHandler : MonoBehaviour {
     {
 		// Cleared first so a failed parse leaves null and no trail fires with data from an earlier
 		// call.
-		td = null;
+		trailData = null;
 		try
 		{
-			td = JsonUtility.FromJson<TrailData>(data);
+			trailData = JsonUtility.FromJson<TrailData>(data);
 		}
 		catch(System.Exception ex)
 		{
@@ -36,11 +36,11 @@ public class TrailEffectHandler : MonoBehaviour {
 			Logger.LogError("TrailData json format broken. It should look like {\"side\":2,\"seconds\":0.5} ). \t\n" + ex.Message);
 		}
 	
-		if (m_trailEffects == null || td == null)
+		if (m_trailEffects == null || trailData == null)
 			return;
 		for (int i = 0; i < m_trailEffects.Length; i++) 
 		{
-			m_trailEffects[i].Activate(td);
+			m_trailEffects[i].Activate(trailData);
 		}
 	}
 }
